@@ -1,0 +1,6 @@
+public enum AbiltyType
+{
+	BiggerCombo,
+	ChargeAttack,
+	Counter
+}

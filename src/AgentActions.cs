@@ -1,0 +1,7 @@
+public enum AgentActions
+{
+	Attack,
+	Attack2,
+	Block,
+	DoNothing
+}

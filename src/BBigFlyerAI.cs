@@ -1,0 +1,3 @@
+public class BBigFlyerAI : BEnemyAI<BBigFlyerAgent>
+{
+}

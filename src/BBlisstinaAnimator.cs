@@ -1,0 +1,13 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Bliss's entrance for her super.
+/// </summary>
+public class BBlisstinaAnimator : MonoBehaviour
+{
+	public IEnumerator PerformAnimation()
+	{
+		yield break;
+	}
+}

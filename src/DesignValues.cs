@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// The game's design numbers in one place. Health is BattleManager.CalculateHealth of a Health
+/// stat (20 + 5 x stat); the enemies' numbers are scaled further by BDifficultyManager.
+/// </summary>
+public static class DesignValues
+{
+	public class AgentStats
+	{
+		public float Health;
+		public float Stamina;
+		public float Attack;
+		public float Shield;
+	}
+
+	public class EnemyHiddenStats
+	{
+		public float AttackCooldownTime;
+		public float BlockCooldownTime;
+		public float StaminaForAttack;
+		public RandomRangedValue TelegraphTime;
+	}
+
+	public static class Blossom
+	{
+		public static BaseStats BaseStats = new BaseStats(4f, 4f, 4f, 3f);
+	}
+
+	public static class Bubbles
+	{
+		public static BaseStats BaseStats = new BaseStats(3f, 5f, 3f, 4f);
+	}
+
+	public static class Buttercup
+	{
+		public static BaseStats BaseStats = new BaseStats(5f, 3f, 5f, 2f);
+	}
+
+	public static class Brute
+	{
+		public static AgentStats Stats = new AgentStats { Health = 2f, Stamina = 3f, Attack = 2f, Shield = 1f };
+		public static EnemyHiddenStats HiddenStats = new EnemyHiddenStats { AttackCooldownTime = 1f, BlockCooldownTime = 2f, StaminaForAttack = 8f, TelegraphTime = new RandomRangedValue(0.8f, 1.2f) };
+		public static Dictionary<AgentActions, float> Weights = new Dictionary<AgentActions, float> { { AgentActions.Attack, 0.5f }, { AgentActions.Block, 0.2f }, { AgentActions.DoNothing, 0.3f } };
+	}
+
+	public static class BigBrute
+	{
+		public static AgentStats Stats = new AgentStats { Health = 5f, Stamina = 4f, Attack = 3f, Shield = 2f };
+		public static EnemyHiddenStats HiddenStats = new EnemyHiddenStats { AttackCooldownTime = 1.5f, BlockCooldownTime = 2f, StaminaForAttack = 10f, TelegraphTime = new RandomRangedValue(1f, 1.5f) };
+		public static Dictionary<AgentActions, float> Weights = new Dictionary<AgentActions, float> { { AgentActions.Attack, 0.5f }, { AgentActions.Block, 0.3f }, { AgentActions.DoNothing, 0.2f } };
+	}
+
+	public static class Flower
+	{
+		public static AgentStats Stats = new AgentStats { Health = 1f, Stamina = 4f, Attack = 2f, Shield = 1f };
+		public static EnemyHiddenStats HiddenStats = new EnemyHiddenStats { AttackCooldownTime = 0.8f, BlockCooldownTime = 3f, StaminaForAttack = 6f, TelegraphTime = new RandomRangedValue(0.6f, 1f) };
+		public static Dictionary<AgentActions, float> Weights = new Dictionary<AgentActions, float> { { AgentActions.Attack, 0.6f }, { AgentActions.Block, 0.1f }, { AgentActions.DoNothing, 0.3f } };
+	}
+
+	public static class BigFlower
+	{
+		public static AgentStats Stats = new AgentStats { Health = 4f, Stamina = 5f, Attack = 3f, Shield = 1f };
+		public static EnemyHiddenStats HiddenStats = new EnemyHiddenStats { AttackCooldownTime = 1.2f, BlockCooldownTime = 3f, StaminaForAttack = 8f, TelegraphTime = new RandomRangedValue(0.8f, 1.2f) };
+		public static Dictionary<AgentActions, float> Weights = new Dictionary<AgentActions, float> { { AgentActions.Attack, 0.6f }, { AgentActions.Block, 0.2f }, { AgentActions.DoNothing, 0.2f } };
+	}
+
+	public static class Flyer
+	{
+		public static AgentStats Stats = new AgentStats { Health = 2f, Stamina = 3f, Attack = 2f, Shield = 0f };
+		public static EnemyHiddenStats HiddenStats = new EnemyHiddenStats { AttackCooldownTime = 1f, BlockCooldownTime = 2f, StaminaForAttack = 8f, TelegraphTime = new RandomRangedValue(0.8f, 1.2f) };
+		public static Dictionary<AgentActions, float> Weights = new Dictionary<AgentActions, float> { { AgentActions.Attack, 0.5f }, { AgentActions.Block, 0.1f }, { AgentActions.DoNothing, 0.4f } };
+		// The straight wind shot's travel time.
+		public static RandomRangedValue ShotTravelTime = new RandomRangedValue(1f, 1.5f);
+	}
+
+	public static class BigFlyer
+	{
+		public static AgentStats Stats = new AgentStats { Health = 5f, Stamina = 5f, Attack = 2f, Shield = 1f };
+		public static EnemyHiddenStats HiddenStats = new EnemyHiddenStats { AttackCooldownTime = 1.5f, BlockCooldownTime = 2f, StaminaForAttack = 10f, TelegraphTime = new RandomRangedValue(0.8f, 1.2f) };
+		public static Dictionary<AgentActions, float> Weights = new Dictionary<AgentActions, float> { { AgentActions.Attack, 0.5f }, { AgentActions.Attack2, 0.2f }, { AgentActions.DoNothing, 0.3f } };
+		// A stunned player is pressed harder: attacks only, no pauses.
+		public static Dictionary<AgentActions, float> WeightsWhenPlayerStunned = new Dictionary<AgentActions, float> { { AgentActions.Attack, 0.7f }, { AgentActions.Attack2, 0.3f }, { AgentActions.DoNothing, 0f } };
+		public static RandomRangedValue Pattern1TravelTime = new RandomRangedValue(1f, 1.5f);
+		// 2 s gives each of pattern 2's four legs 0.5 s.
+		public static RandomRangedValue Pattern2TravelTime = new RandomRangedValue(2f, 2f);
+		public static RandomRangedValue Pattern3TravelTime = new RandomRangedValue(2f, 2.5f);
+	}
+
+	public static class Supers
+	{
+		// The tornado unlocks once all three girls are, Bliss once she has been met; the super
+		// unlocked last is the one equipped.
+		public static TimeSpan TornadoRechargeTime = TimeSpan.FromHours(4);
+		public static TimeSpan BlissRechargeTime = TimeSpan.FromHours(12);
+	}
+
+	public static class Rewards
+	{
+		public const int GiftObjectiveShards = 5;
+	}
+}

@@ -1,0 +1,7 @@
+public enum DialogueSpeaker
+{
+	Blossom,
+	Bubbles,
+	Buttercup,
+	Bliss
+}

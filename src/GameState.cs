@@ -1,0 +1,11 @@
+public enum GameState
+{
+	Navigation,
+	PreBattle,
+	Battle,
+	PostBattle,
+	CharacterSwap,
+	Limbo,
+	SuperAttack,
+	GameOver
+}

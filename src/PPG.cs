@@ -1,0 +1,7 @@
+public enum PPG
+{
+	None,
+	Blossom,
+	Bubbles,
+	Buttercup
+}

@@ -1,0 +1,7 @@
+public enum UpgradeTab
+{
+	None,
+	PPGStats,
+	FriendlyMonsters,
+	SpecialAttacks
+}

@@ -1,0 +1,295 @@
+// Stand-in for the Unity engine (UnityEngine): Object, GameObject, Component, Behaviour and
+// MonoBehaviour, enough for the game's scripts to run outside the engine. The frame loop, the
+// lifecycle messages and the coroutines live in Engine.cs.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		internal bool destroyed;
+
+		public virtual string name { get; set; }
+
+		static bool isNull(Object _o)
+		{
+			return ReferenceEquals(_o, null) || _o.destroyed;
+		}
+
+		// As in the engine, a destroyed object compares equal to null.
+		public static bool operator ==(Object _a, Object _b)
+		{
+			bool aNull = isNull(_a), bNull = isNull(_b);
+			if (aNull || bNull)
+				return aNull && bNull;
+			return ReferenceEquals(_a, _b);
+		}
+
+		public static bool operator !=(Object _a, Object _b)
+		{
+			return !(_a == _b);
+		}
+
+		public static implicit operator bool(Object _o)
+		{
+			return !isNull(_o);
+		}
+
+		public override bool Equals(object _other)
+		{
+			return _other is Object o ? this == o : (_other == null && destroyed);
+		}
+
+		public override int GetHashCode()
+		{
+			return base.GetHashCode();
+		}
+
+		public override string ToString()
+		{
+			return name;
+		}
+
+		public static void Destroy(Object _obj, float _t = 0f)
+		{
+			if (_obj == null)
+				return;
+			if (_t > 0f)
+				Engine.Schedule(_t, false, () => Engine.Destroy(_obj));
+			else
+				Engine.Destroy(_obj);
+		}
+
+		public static void DontDestroyOnLoad(Object _target)
+		{
+			GameObject go = _target as GameObject ?? (_target as Component)?.gameObject;
+			if (go != null)
+				go.transform.root.gameObject.dontDestroy = true;
+		}
+
+		public static T Instantiate<T>(T _original) where T : Object
+		{
+			return Engine.Instantiate(_original, null);
+		}
+
+		public static T Instantiate<T>(T _original, Transform _parent) where T : Object
+		{
+			return Engine.Instantiate(_original, _parent);
+		}
+
+		public static T Instantiate<T>(T _original, Transform _parent, bool _worldPositionStays) where T : Object
+		{
+			return Engine.Instantiate(_original, _parent);
+		}
+
+		public static T FindObjectOfType<T>() where T : Object
+		{
+			return Engine.FindAll<T>().FirstOrDefault();
+		}
+
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			return Engine.FindAll<T>().ToArray();
+		}
+	}
+
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		internal bool activeSelf_ = true;
+		internal bool isAsset;
+		internal bool dontDestroy;
+
+		public Transform transform { get; internal set; }
+
+		public GameObject() : this("New Game Object")
+		{
+		}
+
+		public GameObject(string _name, params Type[] _components)
+		{
+			name = _name;
+			transform = _components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
+			transform.gameObject = this;
+			components.Add(transform);
+			Engine.roots.Add(this);
+			foreach (Type t in _components)
+			{
+				if (!typeof(Transform).IsAssignableFrom(t))
+					AddComponent(t);
+			}
+		}
+
+		public GameObject gameObject => this;
+
+		public bool activeSelf => activeSelf_;
+
+		public bool activeInHierarchy => activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+
+		public void SetActive(bool value)
+		{
+			if (activeSelf_ == value)
+				return;
+			activeSelf_ = value;
+			Engine.RefreshTree(this);
+		}
+
+		public T AddComponent<T>() where T : Component
+		{
+			return (T)AddComponent(typeof(T));
+		}
+
+		public Component AddComponent(Type _type)
+		{
+			if (_type == typeof(RectTransform))
+			{
+				if (!(transform is RectTransform))
+					Engine.SwapTransform(this, new RectTransform());
+				return transform;
+			}
+			foreach (RequireComponent req in _type.GetCustomAttributes(typeof(RequireComponent), true))
+			{
+				foreach (Type needed in new[] { req.m_Type0, req.m_Type1 })
+				{
+					if (needed != null && GetComponent(needed) == null)
+						AddComponent(needed);
+				}
+			}
+			Component c = (Component)Activator.CreateInstance(_type, true);
+			c.gameObject = this;
+			components.Add(c);
+			Engine.Added(c);
+			return c;
+		}
+
+		public T GetComponent<T>()
+		{
+			return components.OfType<T>().FirstOrDefault();
+		}
+
+		public Component GetComponent(Type _type)
+		{
+			return components.FirstOrDefault(c => _type.IsInstanceOfType(c));
+		}
+
+		public T[] GetComponents<T>()
+		{
+			return components.OfType<T>().ToArray();
+		}
+
+		public T GetComponentInChildren<T>(bool _includeInactive = false)
+		{
+			return GetComponentsInChildren<T>(_includeInactive).FirstOrDefault();
+		}
+
+		public T[] GetComponentsInChildren<T>(bool _includeInactive = false)
+		{
+			return Engine.Tree(this).Where(g => _includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+		}
+
+		public void SendMessage(string _methodName, object _value = null)
+		{
+			if (activeInHierarchy)
+			{
+				foreach (Component c in components.ToArray())
+					Engine.SendMessage(c, _methodName, _value);
+			}
+		}
+
+		public void BroadcastMessage(string _methodName, object _parameter = null)
+		{
+			foreach (GameObject g in Engine.Tree(this).Where(g => g.activeInHierarchy).ToArray())
+				g.SendMessage(_methodName, _parameter);
+		}
+
+		public static GameObject Find(string _name)
+		{
+			return Engine.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == _name);
+		}
+	}
+
+	public class Component : Object
+	{
+		GameObject go;
+
+		public GameObject gameObject
+		{
+			get { return go; }
+			internal set { go = value; }
+		}
+
+		public Transform transform => go.transform;
+
+		public override string name
+		{
+			get { return go.name; }
+			set { go.name = value; }
+		}
+
+		public T GetComponent<T>() => go.GetComponent<T>();
+		public Component GetComponent(Type _type) => go.GetComponent(_type);
+		public T[] GetComponents<T>() => go.GetComponents<T>();
+		public T GetComponentInChildren<T>(bool _includeInactive = false) => go.GetComponentInChildren<T>(_includeInactive);
+		public T[] GetComponentsInChildren<T>(bool _includeInactive = false) => go.GetComponentsInChildren<T>(_includeInactive);
+		public void SendMessage(string _methodName, object _value = null) => go.SendMessage(_methodName, _value);
+		public void BroadcastMessage(string _methodName, object _parameter = null) => go.BroadcastMessage(_methodName, _parameter);
+
+		public override string ToString()
+		{
+			return go.name + " (" + GetType().Name + ")";
+		}
+	}
+
+	public class Behaviour : Component
+	{
+		[SerializeField]
+		private bool m_Enabled = true;
+
+		public bool enabled
+		{
+			get { return m_Enabled; }
+			set
+			{
+				if (m_Enabled == value)
+					return;
+				m_Enabled = value;
+				Engine.Refresh(this);
+			}
+		}
+
+		public bool isActiveAndEnabled => m_Enabled && gameObject.activeInHierarchy;
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool awoken;
+		internal bool live;
+		internal bool started;
+		internal Action update;
+		internal Action lateUpdate;
+
+		public Coroutine StartCoroutine(IEnumerator _routine)
+		{
+			return Engine.StartCoroutine(this, _routine);
+		}
+
+		public void StopCoroutine(Coroutine _routine)
+		{
+			if (_routine != null)
+				Engine.StopCoroutine(_routine);
+		}
+
+		public void StopCoroutine(IEnumerator _routine)
+		{
+			Engine.StopCoroutines(c => c.owner == this && c.routine == _routine);
+		}
+
+		public void StopAllCoroutines()
+		{
+			Engine.StopCoroutines(c => c.owner == this);
+		}
+	}
+}
