@@ -29,6 +29,7 @@ public class BAgent : MonoBehaviour
 	protected AttackPacket takeDamagePacket;
 
 	public float Health { get; protected set; }
+	public float Stamina { get; protected set; }
 	public bool IsBlocking { get; protected set; }
 	public bool IsStunned { get; protected set; }
 	public bool IsTakingHit { get; protected set; }
@@ -58,6 +59,14 @@ public class BAgent : MonoBehaviour
 	}
 
 	public void OnAttackPressed()
+	{
+	}
+
+	public void OnBlockPressed()
+	{
+	}
+
+	public void OnBlockReleased()
 	{
 	}
 

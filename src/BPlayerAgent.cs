@@ -25,6 +25,10 @@ public class BPlayerAgent : BAgent
 
 	public bool IsCurrentlyCharging { get; private set; }
 
+	public void OnAttackReleased()
+	{
+	}
+
 	public void FakeZeroOutStamina()
 	{
 	}
