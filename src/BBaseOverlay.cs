@@ -1,3 +1,5 @@
+using System;
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -28,6 +30,27 @@ public class BBaseOverlay : BBaseUI
 	{
 		bg.color = new Color(bgColor.r, bgColor.g, bgColor.b, 0f);
 		container.localScale = Vector3.zero;
+	}
+
+	// The overlays run on real time, so they work while the game is frozen.
+	protected void fadeIn()
+	{
+		bg.DOFade(bgColor.a, tweenTime).SetUpdate(true);
+		container.DOScale(1f, tweenTime).SetEase(Ease.OutBack).SetUpdate(true);
+	}
+
+	/// <summary>
+	/// Hides the overlay, then calls the action (if any), so the action may show it again.
+	/// </summary>
+	protected void fadeOut(Action _then)
+	{
+		bg.DOFade(0f, tweenTime).SetUpdate(true);
+		container.DOScale(0f, tweenTime).SetEase(Ease.InBack).SetUpdate(true).OnComplete(delegate
+		{
+			gameObject.SetActive(false);
+			if (_then != null)
+				_then();
+		});
 	}
 
 	protected virtual void onEscape()

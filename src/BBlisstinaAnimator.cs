@@ -1,13 +1,24 @@
 using System.Collections;
+using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
-/// Bliss's entrance for her super.
+/// Bliss's entrance for her super: she flies down from above the screen to where the prefab
+/// places her, then holds before her strike lands.
 /// </summary>
 public class BBlisstinaAnimator : MonoBehaviour
 {
+	[SerializeField]
+	private float flyInTime = 1f;
+
+	[SerializeField]
+	private float holdTime = 0.5f;
+
 	public IEnumerator PerformAnimation()
 	{
-		yield break;
+		Vector3 end = transform.position;
+		transform.position = end + Vector3.up * Screen.height;
+		transform.DOMove(end, flyInTime);
+		yield return new WaitForSeconds(flyInTime + holdTime);
 	}
 }

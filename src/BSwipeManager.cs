@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Turns the pointer's drags into swipes; nothing is reported while it is disabled.
+/// Turns the pointer's drags into swipes: started where it goes down, ended where it comes up;
+/// nothing is reported while it is disabled.
 /// </summary>
 public class BSwipeManager : MonoBehaviour
 {
@@ -16,6 +17,14 @@ public class BSwipeManager : MonoBehaviour
 	private void Awake()
 	{
 		Instance = this;
+	}
+
+	private void Update()
+	{
+		if (Input.GetMouseButtonDown(0))
+			started(Input.mousePosition);
+		else if (Input.GetMouseButtonUp(0))
+			ended(Input.mousePosition);
 	}
 
 	private void raise(SwipeHandler _handler, Vector2 _position)

@@ -100,4 +100,12 @@ public static class DesignValues
 	{
 		public const int GiftObjectiveShards = 5;
 	}
+
+	public static class World
+	{
+		// The chance that a room past the scene's own holds an enemy.
+		public const float EnemyRoomChance = 0.6f;
+		// A swipe walks on when it goes left by this share of the screen's width.
+		public const float MinSwipe = 0.1f;
+	}
 }

@@ -15,4 +15,14 @@ public class RoomNode : MonoBehaviour
 	public Transform Handle { get { return handle; } }
 
 	public List<BEnemyAgent> Enemies { get { return enemies; } }
+
+	/// <summary>
+	/// The room's enemies are active only while it is the current room, so the battle finds only
+	/// the enemy that the party faces.
+	/// </summary>
+	public void SetCurrent(bool _current)
+	{
+		foreach (BEnemyAgent enemy in enemies)
+			enemy.gameObject.SetActive(_current);
+	}
 }
