@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using I2.Loc;
@@ -16,16 +15,6 @@ public class BattleFlowTests : GameTest
 	Button confirm, superButton;
 	Button[] picks;
 	BResultsOverlay results;
-
-	// Until the boot flow's term table is merged in, an empty one stands in for the run.
-	static BattleFlowTests()
-	{
-		string table = Path.Combine(AppContext.BaseDirectory, LocalizationManager.TableFile);
-		if (File.Exists(table))
-			return;
-		File.WriteAllText(table, "Key,English [en]\n");
-		AppDomain.CurrentDomain.ProcessExit += delegate { File.Delete(table); };
-	}
 
 	static T part<T>(Component _owner, string _field = null) where T : Component
 	{
