@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
@@ -14,9 +15,18 @@ public class BCameraShake : MonoBehaviour
 
 	public void SmallShake()
 	{
+		shake(2f);
 	}
 
 	public void MediumShake()
 	{
+		shake(5f);
+	}
+
+	// A shake still running is finished first, so the camera always comes back level.
+	private void shake(float _degrees)
+	{
+		transform.DOKill(true);
+		transform.DOShakeRotation(0.25f, Vector3.forward * _degrees);
 	}
 }

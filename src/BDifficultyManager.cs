@@ -19,5 +19,9 @@ public class BDifficultyManager : MonoBehaviour
 
 	public void IncrementDifficulty()
 	{
+		DamageModifier += DesignValues.Combat.DifficultyStep;
+		HealthModifier += DesignValues.Combat.DifficultyStep;
+		SpeedModifier += DesignValues.Combat.DifficultyStep;
+		StaminaModifier += DesignValues.Combat.DifficultyStep;
 	}
 }

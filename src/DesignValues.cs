@@ -88,6 +88,36 @@ public static class DesignValues
 		public static RandomRangedValue Pattern3TravelTime = new RandomRangedValue(2f, 2.5f);
 	}
 
+	public static class Combat
+	{
+		// A block raised this close before the hit is a perfect block and takes nothing.
+		public const float PerfectBlockWindow = 0.2f;
+		// Each shield point cuts a blocked hit by this share; a blocked hit also costs stamina.
+		public const float ShieldCutPerPoint = 0.15f;
+		public const float BlockStaminaCost = 5f;
+		// Stamina comes back at this share of the maximum a second; at 0 the agent is stunned.
+		public const float StaminaRefillRate = 0.2f;
+		public const float StunTime = 2f;
+		// The girl's swing: its cost and length; swings within ComboWindow of the last one make a
+		// combo, and a full combo rests for ComboCooldownTime.
+		public const float StaminaForSwing = 4f;
+		public const float SwingTime = 0.3f;
+		public const float ComboWindow = 0.8f;
+		public const int ComboLength = 3;
+		public const int BiggerComboLength = 5;
+		public const float ComboCooldownTime = 0.8f;
+		// Held this long, the attack becomes a charge (it must show within the tutorial's 0.2 s).
+		public const float ChargeStartTime = 0.1f;
+		public const float ChargePower = 3f;
+		public const float CounterPower = 2f;
+		public const float CoachSapShare = 0.25f;
+		public const float FighterDamage = 2f;
+		public const float FighterAttackInterval = 3f;
+		public const float HitEffectTime = 0.5f;
+		// Every modifier of the enemies rises by this with each enemy defeated.
+		public const float DifficultyStep = 0.05f;
+	}
+
 	public static class Supers
 	{
 		// The tornado unlocks once all three girls are, Bliss once she has been met; the super

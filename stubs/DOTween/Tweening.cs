@@ -431,5 +431,10 @@ namespace DG.Tweening
 		{
 			return _t != null && _t.active;
 		}
+
+		public static float Duration(this Tween _t, bool _includeLoops = true)
+		{
+			return _includeLoops ? _t.FullDuration : _t.duration;
+		}
 	}
 }
