@@ -7,7 +7,6 @@ using Xunit;
 public class CombatTests : GameTest
 {
 	private BPlayerAgent player;
-	private RoomNode room;
 
 	private static T child<T>(Component _parent, string _name = "c") where T : Component
 	{
@@ -41,8 +40,6 @@ public class CombatTests : GameTest
 			Add<BCameraShake>();
 			Add<BAudioManager>();
 			Add<BCoroutine>();
-			Add<BPlayerInput>();
-			Add<BPlayerNavParty>();
 			BHealthChangePopup popup = Add<BHealthChangePopup>();
 			popup.Set("text", popup.gameObject.AddComponent<TextMeshProUGUI>());
 			Add<BEffectsPool>().Set("normalHitEffect", fx("hit")).Set("auraHitEffect", fx("aura")).Set("flyerWindEffect", fx("wind"))
@@ -57,9 +54,6 @@ public class CombatTests : GameTest
 			anim.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
 			foreach (string clip in new[] { "Idle", "Attack", "Attack 1", "Attack 2", "TelegraphLoop", "TakeHitNormal", "TakeHitEnd", "BlockLoop", "StunLoop" })
 				anim.skeletonDataAsset.data.Animations.Add(new Spine.Animation(clip, 0.5f));
-			room = Add<RoomNode>();
-			room.Enemies.Add(enemy);
-			Add<BWorldMapDragger>().Set("<CurrentRoom>k__BackingField", room);
 		});
 		BTutorialManager.InTutorial = false;
 		BattleManager.PlayerPartyLead = player;
@@ -163,6 +157,11 @@ public class CombatTests : GameTest
 	public void AtZeroHealthTheEnemyEndsItsLeadAndGoes()
 	{
 		BBruteAgent brute = battle<BBruteAgent, BBruteAI>();
+		Add<BPlayerInput>();
+		Add<BPlayerNavParty>();
+		RoomNode room = Add<RoomNode>();
+		room.Enemies.Add(brute);
+		Add<BWorldMapDragger>().Set("<CurrentRoom>k__BackingField", room);
 		BattleManager.AttackOpponent(new AttackPacket(player, -1f, 999f, false));
 		Host.Frame();
 		Assert.Equal(GameState.PostBattle, BattleManager.CurrentGameState);
