@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using I2.Loc;
-using Spine.Unity;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -55,8 +54,9 @@ public class BattleFlowTests : GameTest
 		BTutorialManager.InTutorial = false;
 		Load(delegate
 		{
-			foreach (Type t in new[] { typeof(BCoroutine), typeof(BDelayInvoker), typeof(BAudioManager), typeof(BDifficultyManager), typeof(tk2dCamera), typeof(BSwipeManager) })
-				new GameObject(t.Name, t);
+			BattleManagers();
+			Add<tk2dCamera>();
+			Add<BSwipeManager>();
 			BWorldMapDragger map = ui<BWorldMapDragger>();
 			for (int i = 0; i < 2; i++)
 			{
@@ -67,19 +67,9 @@ public class BattleFlowTests : GameTest
 			map.Set("rooms", rooms.ToList());
 			if (_enemyRoom >= 0)
 			{
-				enemy = new GameObject("Brute", typeof(BBruteAgent), typeof(BBruteAI)).GetComponent<BBruteAgent>();
+				enemy = Enemy<BBruteAgent, BBruteAI>();
 				enemy.transform.SetParent(rooms[_enemyRoom].transform);
 				rooms[_enemyRoom].Enemies.Add(enemy);
-				foreach (string s in new[] { "healthSlider", "staminaSlider" })
-				{
-					Slider slider = part<Slider>(enemy, s);
-					part<Slider>(slider);
-					part<Slider>(slider);
-				}
-				SkeletonAnimation spine = part<SkeletonAnimation>(enemy);
-				spine.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-				spine.skeletonDataAsset.data.Animations.Add(new Spine.Animation("Idle", 1f));
-				part<MeshRenderer>(enemy);
 			}
 			new GameObject("Party").AddComponent<BPlayerNavParty>().Set("girlPrefabs", new[] { PPG.Blossom, PPG.Bubbles, PPG.Buttercup }
 				.Select(g => Host.Prefab(new GameObject(g.ToString())).AddComponent<BPlayerAgent>().Set("girl", g)).ToArray());
@@ -100,7 +90,7 @@ public class BattleFlowTests : GameTest
 				select.Set(b.name + "Image", b.image);
 			picks[1].onClick.AddListener(select.OnSelectBubbles);
 			part<Localize>(select, "header");
-			select.Set("characterChoice", (LocalizedString)"Pick");
+			select.Set("characterChoice", (LocalizedString)"Pick").Set("characterFirst", (LocalizedString)"Next");
 			select.Set("closeButton", part<Image>(select).gameObject);
 			part<BOverlayParallax>(select);
 		});
@@ -134,11 +124,15 @@ public class BattleFlowTests : GameTest
 		Assert.Same(enemy, BattleManager.EnemyPartyLead);
 		Host.Run(1.1f);
 		Assert.Equal(GameState.Battle, state);
-		enemy.UpdateHealthAndUpdateUI(-enemy.MaxHealth);
-		BattleManager.OnCurrentEnemyLeadDied();
+		BattleManager.AttackOpponent(new AttackPacket(BattleManager.PlayerPartyLead, -1f, 999f, false));
+		Host.Frame();
 		Assert.Equal(GameState.PostBattle, state);
+		Assert.Empty(rooms[1].Enemies);
+		Assert.Equal(1.05f, BDifficultyManager.Instance.HealthModifier);
+		Assert.Null(GameObject.Find("canvas"));
 		Host.Run(2.1f);
 		Assert.Equal(GameState.Navigation, state);
+		Assert.True(enemy == null);
 	}
 
 	[Fact]
@@ -153,6 +147,22 @@ public class BattleFlowTests : GameTest
 		Assert.Equal(GameState.Limbo, state);
 		Host.Run(4.2f);
 		Assert.True(fallen == null);
+		Assert.Equal(PPG.Bubbles, BattleManager.PlayerPartyLead.Girl);
+		Assert.Equal(GameState.Battle, state);
+	}
+
+	[Fact]
+	public void WithTwoGirlsStandingTheOnePickedComesIn()
+	{
+		girls(PPG.Blossom, PPG.Bubbles, PPG.Buttercup);
+		scene(0);
+		battle();
+		PlayerManager.BlossomHealth = 0;
+		BattleManager.OnCurrentPlayerLeadDied();
+		Host.Run(1.6f);
+		Assert.True(picks[1].IsInteractable());
+		Host.Click(picks[1].gameObject);
+		Host.Run(3f);
 		Assert.Equal(PPG.Bubbles, BattleManager.PlayerPartyLead.Girl);
 		Assert.Equal(GameState.Battle, state);
 	}
@@ -176,6 +186,7 @@ public class BattleFlowTests : GameTest
 
 		Host.Run(1f);
 		Host.InternetReachability = NetworkReachability.NotReachable;
+		PlayerManager.BlossomHealth = 0;
 		BattleManager.OnCurrentPlayerLeadDied();
 		Host.Run(2f);
 		Assert.Equal(GameState.GameOver, state);

@@ -1,32 +1,10 @@
-using Spine.Unity;
 using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class CombatTests : GameTest
 {
 	private BPlayerAgent player;
-
-	private static T child<T>(Component _parent, string _name = "c") where T : Component
-	{
-		GameObject go = new GameObject(_name, typeof(T));
-		go.transform.SetParent(_parent.transform);
-		return go.GetComponent<T>();
-	}
-
-	private static Slider bar(Component _parent)
-	{
-		Slider s = child<Slider>(_parent);
-		child<Transform>(s);
-		child<Slider>(s);
-		return s;
-	}
-
-	private static GameObject fx(string _name)
-	{
-		return Host.Prefab(new GameObject(_name, typeof(tk2dSprite)));
-	}
 
 	/// <summary>
 	/// Blossom against an enemy of kind T, its AI held, in the Battle state.
@@ -36,24 +14,9 @@ public class CombatTests : GameTest
 		T enemy = null;
 		Load(() =>
 		{
-			Add<BDifficultyManager>();
-			Add<BCameraShake>();
-			Add<BAudioManager>();
-			Add<BCoroutine>();
-			BHealthChangePopup popup = Add<BHealthChangePopup>();
-			popup.Set("text", popup.gameObject.AddComponent<TextMeshProUGUI>());
-			Add<BEffectsPool>().Set("normalHitEffect", fx("hit")).Set("auraHitEffect", fx("aura")).Set("flyerWindEffect", fx("wind"))
-				.Set("healthPopup", Host.Prefab(popup.gameObject));
+			BattleManagers();
 			player = Add<BPlayerAgent>().Set("girl", PPG.Blossom);
-			enemy = Add<T>();
-			enemy.gameObject.AddComponent<TAI>();
-			enemy.Set("healthSlider", bar(enemy)).Set("staminaSlider", bar(enemy)).Set("healthCanvas", new GameObject("canvas"))
-				.Set("shadowObject", new GameObject("shadow", typeof(tk2dSprite)));
-			SkeletonAnimation anim = child<SkeletonAnimation>(enemy);
-			anim.gameObject.AddComponent<MeshRenderer>();
-			anim.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-			foreach (string clip in new[] { "Idle", "Attack", "Attack 1", "Attack 2", "TelegraphLoop", "TakeHitNormal", "TakeHitEnd", "BlockLoop", "StunLoop" })
-				anim.skeletonDataAsset.data.Animations.Add(new Spine.Animation(clip, 0.5f));
+			enemy = Enemy<T, TAI>();
 		});
 		BTutorialManager.InTutorial = false;
 		BattleManager.PlayerPartyLead = player;
@@ -151,25 +114,6 @@ public class CombatTests : GameTest
 		Assert.Null(GameObject.Find("wind(Clone)"));
 		Host.Run(1f);
 		Assert.Equal(health - 7f * 0.55f, player.Health, 3);
-	}
-
-	[Fact]
-	public void AtZeroHealthTheEnemyEndsItsLeadAndGoes()
-	{
-		BBruteAgent brute = battle<BBruteAgent, BBruteAI>();
-		Add<BPlayerInput>();
-		Add<BPlayerNavParty>();
-		RoomNode room = Add<RoomNode>();
-		room.Enemies.Add(brute);
-		Add<BWorldMapDragger>().Set("<CurrentRoom>k__BackingField", room);
-		BattleManager.AttackOpponent(new AttackPacket(player, -1f, 999f, false));
-		Host.Frame();
-		Assert.Equal(GameState.PostBattle, BattleManager.CurrentGameState);
-		Assert.Empty(room.Enemies);
-		Assert.Equal(1.05f, BDifficultyManager.Instance.HealthModifier);
-		Assert.Null(GameObject.Find("canvas"));
-		Host.Run(2.1f);
-		Assert.True(brute == null);
 	}
 
 	private static bool paused<T, TAI>() where T : BEnemyAgent where TAI : BEnemyAI<T>

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using Spine.Unity;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine stand-in is one static world, so tests run one at a time.
@@ -42,5 +45,54 @@ public abstract class GameTest : IDisposable
 	{
 		Host.Scene("Test", _build);
 		Host.LoadScene("Test");
+	}
+
+	protected static T Child<T>(Component _parent, string _name = "c") where T : Component
+	{
+		GameObject go = new GameObject(_name, typeof(T));
+		go.transform.SetParent(_parent.transform);
+		return go.GetComponent<T>();
+	}
+
+	private static Slider bar(Component _parent)
+	{
+		Slider s = Child<Slider>(_parent);
+		Child<Transform>(s);
+		Child<Slider>(s);
+		return s;
+	}
+
+	private static GameObject fx(string _name)
+	{
+		return Host.Prefab(new GameObject(_name, typeof(tk2dSprite)));
+	}
+
+	/// <summary>
+	/// The battle's managers, and its effects and health popup in their pools.
+	/// </summary>
+	protected static void BattleManagers()
+	{
+		foreach (Type t in new[] { typeof(BDifficultyManager), typeof(BCameraShake), typeof(BAudioManager), typeof(BCoroutine), typeof(BDelayInvoker) })
+			new GameObject(t.Name, t);
+		BHealthChangePopup popup = Add<BHealthChangePopup>();
+		popup.Set("text", popup.gameObject.AddComponent<TextMeshProUGUI>());
+		Add<BEffectsPool>().Set("normalHitEffect", fx("hit")).Set("auraHitEffect", fx("aura")).Set("flyerWindEffect", fx("wind"))
+			.Set("healthPopup", Host.Prefab(popup.gameObject));
+	}
+
+	/// <summary>
+	/// An enemy with its AI, bars, health canvas, shadow and skeleton, as its prefab holds them.
+	/// </summary>
+	protected static T Enemy<T, TAI>() where T : BEnemyAgent where TAI : Component
+	{
+		T enemy = new GameObject(typeof(T).Name, typeof(T), typeof(TAI)).GetComponent<T>();
+		enemy.Set("healthSlider", bar(enemy)).Set("staminaSlider", bar(enemy)).Set("healthCanvas", Child<Transform>(enemy, "canvas").gameObject)
+			.Set("shadowObject", Child<tk2dSprite>(enemy, "shadow").gameObject);
+		SkeletonAnimation anim = Child<SkeletonAnimation>(enemy);
+		anim.gameObject.AddComponent<MeshRenderer>();
+		anim.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+		foreach (string clip in new[] { "Idle", "Attack", "Attack 1", "Attack 2", "TelegraphLoop", "TakeHitNormal", "TakeHitEnd", "BlockLoop", "StunLoop" })
+			anim.skeletonDataAsset.data.Animations.Add(new Spine.Animation(clip, 0.5f));
+		return enemy;
 	}
 }
