@@ -14,54 +14,21 @@ namespace DG.Tweening
 
 	public delegate void DOSetter<in T>(T _value);
 
-	public enum Ease
-	{
-		Unset,
-		Linear,
-		InSine,
-		OutSine,
-		InOutSine,
-		InQuad,
-		OutQuad,
-		InOutQuad,
-		InCubic,
-		OutCubic,
-		InCirc,
-		OutCirc,
-		InOutCirc,
-		InBack,
-		OutBack
-	}
+	public enum Ease { Linear, InOutSine, InQuad, OutQuad, InOutQuad, OutCirc, InOutCirc, InBack, OutBack }
 
-	public enum LoopType
-	{
-		Restart,
-		Yoyo,
-		Incremental
-	}
+	public enum LoopType { Restart, Yoyo, Incremental }
 
-	public enum RotateMode
-	{
-		Fast,
-		FastBeyond360
-	}
+	public enum RotateMode { Fast }
 
 	public abstract class Tween
 	{
 		internal object target;
-		internal float delay;
-		internal float duration;
+		internal float delay, duration, elapsed;
 		internal int loops = 1;
 		internal LoopType loopType;
 		internal Ease ease = Ease.OutQuad;
-		internal bool unscaled;
-		internal bool relative;
-		internal TweenCallback onStart;
-		internal TweenCallback onComplete;
-		internal bool active = true;
-		internal bool started;
-		internal bool completed;
-		internal float elapsed;
+		internal bool unscaled, relative, active = true, started, completed;
+		internal TweenCallback onStart, onComplete;
 		internal int createdFrame = Time.frameCount;
 
 		internal float FullDuration => loops < 0 ? float.PositiveInfinity : loops * duration;
@@ -76,15 +43,10 @@ namespace DG.Tweening
 			const float s = 1.70158f;
 			switch (_ease)
 			{
-				case Ease.InSine: return 1f - Mathf.Cos(_p * Mathf.PI / 2f);
-				case Ease.OutSine: return Mathf.Sin(_p * Mathf.PI / 2f);
 				case Ease.InOutSine: return -(Mathf.Cos(Mathf.PI * _p) - 1f) / 2f;
 				case Ease.InQuad: return _p * _p;
 				case Ease.OutQuad: return 1f - (1f - _p) * (1f - _p);
 				case Ease.InOutQuad: return _p < 0.5f ? 2f * _p * _p : 1f - 2f * (1f - _p) * (1f - _p);
-				case Ease.InCubic: return _p * _p * _p;
-				case Ease.OutCubic: return 1f - Mathf.Pow(1f - _p, 3f);
-				case Ease.InCirc: return 1f - Mathf.Sqrt(1f - _p * _p);
 				case Ease.OutCirc: return Mathf.Sqrt(1f - (_p - 1f) * (_p - 1f));
 				case Ease.InOutCirc: return _p < 0.5f ? (1f - Mathf.Sqrt(1f - 4f * _p * _p)) / 2f : (Mathf.Sqrt(1f - Mathf.Pow(-2f * _p + 2f, 2f)) + 1f) / 2f;
 				case Ease.InBack: return _p * _p * ((s + 1f) * _p - s);
@@ -103,15 +65,13 @@ namespace DG.Tweening
 			}
 			int loop = (int)(_time / duration);
 			float p = (_time - loop * duration) / duration;
-			bool backwards = loopType == LoopType.Yoyo && loop % 2 == 1;
-			Apply(Evaluate(ease, backwards ? 1f - p : p), loopType == LoopType.Incremental ? loop : 0);
+			Apply(Evaluate(ease, loopType == LoopType.Yoyo && loop % 2 == 1 ? 1f - p : p), loopType == LoopType.Incremental ? loop : 0);
 		}
 
 		internal void ApplyEnd()
 		{
 			int done = Math.Max(1, loops);
-			bool atStart = loopType == LoopType.Yoyo && done % 2 == 0;
-			Apply(atStart ? 0f : 1f, loopType == LoopType.Incremental ? done - 1 : 0);
+			Apply(loopType == LoopType.Yoyo && done % 2 == 0 ? 0f : 1f, loopType == LoopType.Incremental ? done - 1 : 0);
 		}
 
 		internal void Begin()
@@ -127,25 +87,19 @@ namespace DG.Tweening
 		internal void Update(float _dt)
 		{
 			if (target is UnityEngine.Object o && o == null)
-			{
 				active = false;
-				return;
+			else if ((elapsed += _dt) >= delay)
+			{
+				Begin();
+				if (elapsed - delay >= FullDuration)
+					Finish();
+				else
+					ApplyTime(elapsed - delay);
 			}
-			elapsed += _dt;
-			if (elapsed < delay)
-				return;
-			Begin();
-			float time = elapsed - delay;
-			if (time >= FullDuration)
-				Finish();
-			else
-				ApplyTime(time);
 		}
 
 		internal void Finish()
 		{
-			if (!active)
-				return;
 			Begin();
 			ApplyEnd();
 			active = false;
@@ -176,8 +130,7 @@ namespace DG.Tweening
 		readonly DOSetter<T> setter;
 		readonly Func<T, T, float, T> lerp;
 		readonly Func<T, T, T> add;
-		T start;
-		T end;
+		T start, end;
 		bool fromSet;
 
 		internal TweenerCore(object _target, DOGetter<T> _getter, DOSetter<T> _setter, T _end, float _duration, Func<T, T, float, T> _lerp, Func<T, T, T> _add)
@@ -207,10 +160,7 @@ namespace DG.Tweening
 				end = add(start, end);
 		}
 
-		internal override void Apply(float _progress, int _loop)
-		{
-			setter(lerp(start, end, _progress + _loop));
-		}
+		internal override void Apply(float _progress, int _loop) => setter(lerp(start, end, _progress + _loop));
 	}
 
 	public sealed class Sequence : Tween
@@ -218,15 +168,11 @@ namespace DG.Tweening
 		readonly List<(float at, Tween tween)> items = new List<(float, Tween)>();
 		int lastLoop;
 
-		internal Sequence()
-		{
-			ease = Ease.Linear;
-		}
+		internal Sequence() => ease = Ease.Linear;
 
 		internal void AppendTween(Tween _tween)
 		{
-			DOTween.Remove(_tween);
-			_tween.active = true;
+			DOTween.tweens.Remove(_tween);
 			items.Add((duration, _tween));
 			duration += _tween.delay + _tween.FullDuration;
 		}
@@ -241,28 +187,22 @@ namespace DG.Tweening
 			if (loop != lastLoop)
 			{
 				lastLoop = loop;
-				foreach ((float at, Tween tween) item in items)
-					item.tween.completed = false;
+				items.ForEach(i => i.tween.completed = false);
 			}
-			float time = _progress * duration;
-			foreach ((float at, Tween tween) item in items)
+			foreach ((float at, Tween t) in items)
 			{
-				Tween t = item.tween;
-				float local = time - item.at - t.delay;
+				float local = _progress * duration - at - t.delay;
 				if (local < 0f)
 					continue;
 				t.Begin();
-				if (local >= t.FullDuration)
-				{
-					if (!t.completed)
-					{
-						t.completed = true;
-						t.ApplyEnd();
-						t.onComplete?.Invoke();
-					}
-				}
-				else
+				if (local < t.FullDuration)
 					t.ApplyTime(local);
+				else if (!t.completed)
+				{
+					t.completed = true;
+					t.ApplyEnd();
+					t.onComplete?.Invoke();
+				}
 			}
 		}
 	}
@@ -270,20 +210,13 @@ namespace DG.Tweening
 	/// <summary>The hidden object whose Update moves every running tween.</summary>
 	internal sealed class DOTweenComponent : MonoBehaviour
 	{
-		void Update()
-		{
-			DOTween.Update();
-		}
-
-		void OnDestroy()
-		{
-			DOTween.Clear();
-		}
+		void Update() => DOTween.Update();
+		void OnDestroy() => DOTween.tweens.Clear();
 	}
 
 	public static class DOTween
 	{
-		static readonly List<Tween> tweens = new List<Tween>();
+		internal static readonly List<Tween> tweens = new List<Tween>();
 		static DOTweenComponent runner;
 
 		internal static void Add(Tween _tween)
@@ -295,16 +228,6 @@ namespace DG.Tweening
 				runner = go.AddComponent<DOTweenComponent>();
 			}
 			tweens.Add(_tween);
-		}
-
-		internal static void Remove(Tween _tween)
-		{
-			tweens.Remove(_tween);
-		}
-
-		internal static void Clear()
-		{
-			tweens.Clear();
 		}
 
 		internal static void Update()
@@ -324,25 +247,7 @@ namespace DG.Tweening
 			return s;
 		}
 
-		public static Tweener To(DOGetter<float> _getter, DOSetter<float> _setter, float _endValue, float _duration)
-		{
-			return new TweenerCore<float>(null, _getter, _setter, _endValue, _duration, (a, b, p) => a + (b - a) * p, (a, b) => a + b);
-		}
-
-		/// <summary>Kills the running tweens of a target, completing them first when asked.</summary>
-		public static int Kill(object _target, bool _complete = false)
-		{
-			int killed = 0;
-			foreach (Tween t in tweens.ToArray())
-			{
-				if (t.active && ReferenceEquals(t.target, _target))
-				{
-					t.Kill(_complete);
-					killed++;
-				}
-			}
-			return killed;
-		}
+		public static Tweener To(DOGetter<float> _getter, DOSetter<float> _setter, float _endValue, float _duration) => Float(null, _getter, _setter, _endValue, _duration);
 
 		internal static Tweener Float(object _target, DOGetter<float> _getter, DOSetter<float> _setter, float _end, float _duration)
 		{
@@ -357,63 +262,30 @@ namespace DG.Tweening
 
 	public static class TweenSettingsExtensions
 	{
-		public static T SetDelay<T>(this T _t, float _delay) where T : Tween
+		static T set<T>(T _t, Action<T> _setting) where T : Tween
 		{
-			_t.delay = _delay;
+			_setting(_t);
 			return _t;
 		}
 
-		public static T SetEase<T>(this T _t, Ease _ease) where T : Tween
-		{
-			_t.ease = _ease;
-			return _t;
-		}
+		public static T SetDelay<T>(this T _t, float _delay) where T : Tween => set(_t, t => t.delay = _delay);
+		public static T SetEase<T>(this T _t, Ease _ease) where T : Tween => set(_t, t => t.ease = _ease);
 
 		/// <summary>-1 loops for ever.</summary>
-		public static T SetLoops<T>(this T _t, int _loops, LoopType _loopType = LoopType.Restart) where T : Tween
-		{
-			_t.loops = _loops == 0 ? 1 : _loops;
-			_t.loopType = _loopType;
-			return _t;
-		}
+		public static T SetLoops<T>(this T _t, int _loops, LoopType _loopType = LoopType.Restart) where T : Tween => set(_t, t => { t.loops = _loops == 0 ? 1 : _loops; t.loopType = _loopType; });
 
-		public static T SetRelative<T>(this T _t, bool _isRelative = true) where T : Tween
-		{
-			_t.relative = _isRelative;
-			return _t;
-		}
+		public static T SetRelative<T>(this T _t, bool _isRelative = true) where T : Tween => set(_t, t => t.relative = _isRelative);
 
 		/// <summary>True runs the tween on unscaled time, so it moves while the game is frozen.</summary>
-		public static T SetUpdate<T>(this T _t, bool _isIndependentUpdate) where T : Tween
-		{
-			_t.unscaled = _isIndependentUpdate;
-			return _t;
-		}
+		public static T SetUpdate<T>(this T _t, bool _isIndependentUpdate) where T : Tween => set(_t, t => t.unscaled = _isIndependentUpdate);
 
-		public static T OnStart<T>(this T _t, TweenCallback _action) where T : Tween
-		{
-			_t.onStart = _action;
-			return _t;
-		}
-
-		public static T OnComplete<T>(this T _t, TweenCallback _action) where T : Tween
-		{
-			_t.onComplete = _action;
-			return _t;
-		}
+		public static T OnStart<T>(this T _t, TweenCallback _action) where T : Tween => set(_t, t => t.onStart = _action);
+		public static T OnComplete<T>(this T _t, TweenCallback _action) where T : Tween => set(_t, t => t.onComplete = _action);
 
 		/// <summary>Shows the end value at once and tweens back to the value the target had.</summary>
-		public static T From<T>(this T _t) where T : Tweener
-		{
-			_t.SwapFrom();
-			return _t;
-		}
+		public static T From<T>(this T _t) where T : Tweener => set(_t, t => t.SwapFrom());
 
-		public static Sequence Append(this Sequence _s, Tween _t)
-		{
-			_s.AppendTween(_t);
-			return _s;
-		}
+		public static Sequence Append(this Sequence _s, Tween _t) => set(_s, s => s.AppendTween(_t));
 	}
 
 	public static class TweenExtensions
@@ -427,14 +299,8 @@ namespace DG.Tweening
 			_t.active = false;
 		}
 
-		public static bool IsActive(this Tween _t)
-		{
-			return _t != null && _t.active;
-		}
+		public static bool IsActive(this Tween _t) => _t != null && _t.active;
 
-		public static float Duration(this Tween _t, bool _includeLoops = true)
-		{
-			return _includeLoops ? _t.FullDuration : _t.duration;
-		}
+		public static float Duration(this Tween _t, bool _includeLoops = true) => _includeLoops ? _t.FullDuration : _t.duration;
 	}
 }

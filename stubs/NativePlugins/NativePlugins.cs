@@ -8,24 +8,9 @@ using VoxelBusters.NativePlugins;
 namespace VoxelBusters.NativePlugins
 {
 	[Flags]
-	public enum NotificationType
-	{
-		None = 0,
-		Badge = 1,
-		Sound = 2,
-		Alert = 4
-	}
+	public enum NotificationType { Badge = 1, Sound = 2, Alert = 4 }
 
-	public enum eNotificationRepeatInterval
-	{
-		NONE,
-		MINUTE,
-		HOUR,
-		DAY,
-		WEEK,
-		MONTH,
-		YEAR
-	}
+	public enum eNotificationRepeatInterval { NONE }
 
 	public class CrossPlatformNotification
 	{
@@ -54,14 +39,11 @@ namespace VoxelBusters.NativePlugins
 	{
 		readonly List<CrossPlatformNotification> scheduled = new List<CrossPlatformNotification>();
 
-		public NotificationType RegisteredTypes { get; private set; }
-
 		/// <summary>What is scheduled on the device now, in the order it was scheduled.</summary>
 		public IReadOnlyList<CrossPlatformNotification> ScheduledNotifications => scheduled;
 
 		public void RegisterNotificationTypes(NotificationType _type)
 		{
-			RegisteredTypes = _type;
 		}
 
 		/// <summary>Returns the new notification's id.</summary>

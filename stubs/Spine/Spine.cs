@@ -21,78 +21,48 @@ namespace Spine
 	{
 		public readonly List<Animation> Animations = new List<Animation>();
 
-		public Animation FindAnimation(string _animationName)
-		{
-			return Animations.Find(a => a.Name == _animationName);
-		}
+		public Animation FindAnimation(string _animationName) => Animations.Find(a => a.Name == _animationName);
 	}
 
 	public class TrackEntry
 	{
 		public float timeScale = 1f;
-		internal float delay;
-
-		public Animation Animation { get; internal set; }
-		public bool Loop { get; internal set; }
-		public float TrackTime { get; internal set; }
-		public bool IsComplete => !Loop && Animation != null && TrackTime >= Animation.Duration;
+		internal float delay, time;
+		internal Animation animation;
 	}
 
 	public class AnimationState
 	{
 		readonly SkeletonData data;
-		readonly Dictionary<int, TrackEntry> current = new Dictionary<int, TrackEntry>();
-		readonly Dictionary<int, Queue<TrackEntry>> queued = new Dictionary<int, Queue<TrackEntry>>();
+		readonly Dictionary<int, List<TrackEntry>> tracks = new Dictionary<int, List<TrackEntry>>();
 
-		public AnimationState(SkeletonData _data)
-		{
-			data = _data;
-		}
+		public AnimationState(SkeletonData _data) => data = _data;
 
-		TrackEntry entry(string _name, bool _loop)
+		TrackEntry add(int _track, string _name, float _delay)
 		{
-			Animation a = data.FindAnimation(_name);
-			if (a == null)
-				throw new System.ArgumentException("Animation not found: " + _name);
-			return new TrackEntry { Animation = a, Loop = _loop };
+			TrackEntry e = new TrackEntry { animation = data.FindAnimation(_name) ?? throw new System.ArgumentException("Animation not found: " + _name), delay = _delay };
+			(tracks.TryGetValue(_track, out List<TrackEntry> queue) ? queue : tracks[_track] = new List<TrackEntry>()).Add(e);
+			return e;
 		}
 
 		public TrackEntry SetAnimation(int _trackIndex, string _animationName, bool _loop)
 		{
-			queued.Remove(_trackIndex);
-			return current[_trackIndex] = entry(_animationName, _loop);
+			tracks.Remove(_trackIndex);
+			return add(_trackIndex, _animationName, 0f);
 		}
 
 		/// <summary>Queues an animation after the track's last one; the delay counts from its end.</summary>
-		public TrackEntry AddAnimation(int _trackIndex, string _animationName, bool _loop, float _delay)
-		{
-			TrackEntry e = entry(_animationName, _loop);
-			e.delay = _delay;
-			if (!current.ContainsKey(_trackIndex))
-				current[_trackIndex] = e;
-			else
-			{
-				if (!queued.ContainsKey(_trackIndex))
-					queued[_trackIndex] = new Queue<TrackEntry>();
-				queued[_trackIndex].Enqueue(e);
-			}
-			return e;
-		}
+		public TrackEntry AddAnimation(int _trackIndex, string _animationName, bool _loop, float _delay) => add(_trackIndex, _animationName, _delay);
 
-		public TrackEntry GetCurrent(int _trackIndex)
-		{
-			return current.TryGetValue(_trackIndex, out TrackEntry e) ? e : null;
-		}
-
+		/// <summary>Plays each track's first entry; the next takes over once it has run its length.</summary>
 		public void Update(float _delta)
 		{
-			foreach (int track in new List<int>(current.Keys))
+			foreach (List<TrackEntry> queue in tracks.Values)
 			{
-				TrackEntry e = current[track];
-				e.TrackTime += _delta * e.timeScale;
-				bool ended = e.Loop ? e.TrackTime >= e.Animation.Duration : e.IsComplete;
-				if (queued.TryGetValue(track, out Queue<TrackEntry> next) && next.Count > 0 && ended && e.TrackTime >= e.Animation.Duration + next.Peek().delay)
-					current[track] = next.Dequeue();
+				TrackEntry e = queue[0];
+				e.time += _delta * e.timeScale;
+				if (queue.Count > 1 && e.time >= e.animation.Duration + queue[1].delay)
+					queue.RemoveAt(0);
 			}
 		}
 	}
@@ -105,25 +75,17 @@ namespace Spine.Unity
 	{
 		public readonly SkeletonData data = new SkeletonData();
 
-		public SkeletonData GetSkeletonData(bool _quiet)
-		{
-			return data;
-		}
+		public SkeletonData GetSkeletonData(bool _quiet) => data;
 	}
 
 	public class SkeletonAnimation : MonoBehaviour
 	{
 		public SkeletonDataAsset skeletonDataAsset;
-
 		public float timeScale = 1f;
-
 		AnimationState state;
 
 		public AnimationState AnimationState => state ?? (state = new AnimationState(skeletonDataAsset.GetSkeletonData(false)));
 
-		void Update()
-		{
-			AnimationState.Update(Time.deltaTime * timeScale);
-		}
+		void Update() => AnimationState.Update(Time.deltaTime * timeScale);
 	}
 }

@@ -13,49 +13,29 @@ namespace UnityEngine
 	internal static class Engine
 	{
 		internal static readonly List<GameObject> roots = new List<GameObject>();
-		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-		static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
+		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>(), pendingStart = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<(float at, bool realtime, Action action)> scheduled = new List<(float, bool, Action)>();
+		static readonly List<(float at, Action action)> scheduled = new List<(float, Action)>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static readonly Dictionary<string, Func<Object>> resources = new Dictionary<string, Func<Object>>();
-		internal static string activeScene = "";
-		internal static string pendingScene;
+		internal static string activeScene = "", pendingScene;
 		// While above 0, new components wait for the scene (or the copy) to be whole before Awake.
 		static int deferDepth;
+		static readonly object notSerialized = new object();
+		const BindingFlags declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-		internal static IEnumerable<GameObject> Tree(GameObject _root)
-		{
-			yield return _root;
-			foreach (Transform child in _root.transform.children.ToArray())
-			{
-				foreach (GameObject g in Tree(child.gameObject))
-					yield return g;
-			}
-		}
+		internal static IEnumerable<GameObject> Tree(GameObject _root) => new[] { _root }.Concat(_root.transform.children.ToArray().SelectMany(c => Tree(c.gameObject)));
+		internal static IEnumerable<GameObject> AllObjects() => roots.Where(r => !r.isAsset).ToArray().SelectMany(Tree);
+		internal static IEnumerable<T> FindAll<T>() => AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>());
+		static bool inScene(GameObject _go) => !_go.destroyed && !_go.transform.root.gameObject.isAsset;
 
-		internal static IEnumerable<GameObject> AllObjects()
-		{
-			return roots.Where(r => !r.isAsset).ToArray().SelectMany(Tree);
-		}
-
-		internal static IEnumerable<T> FindAll<T>()
-		{
-			return AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>());
-		}
-
-		static bool inScene(GameObject _go)
-		{
-			return !_go.destroyed && !_go.transform.root.gameObject.isAsset;
-		}
-
-		internal static MethodInfo Method(Type _type, string _name)
+		static MethodInfo method(Type _type, string _name)
 		{
 			if (!methods.TryGetValue((_type, _name), out MethodInfo found))
 			{
-				for (Type t = _type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-					found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(m => m.Name == _name && m.GetParameters().Length <= 1);
+				for (Type t = _type; found == null && t != typeof(MonoBehaviour); t = t.BaseType)
+					found = t.GetMethods(declared).FirstOrDefault(m => m.Name == _name && m.GetParameters().Length <= 1);
 				methods[(_type, _name)] = found;
 			}
 			return found;
@@ -63,7 +43,7 @@ namespace UnityEngine
 
 		internal static void SendMessage(Component _target, string _name, object _value)
 		{
-			MethodInfo m = _target is MonoBehaviour ? Method(_target.GetType(), _name) : null;
+			MethodInfo m = _target is MonoBehaviour ? method(_target.GetType(), _name) : null;
 			if (m == null)
 				return;
 			object result;
@@ -82,7 +62,7 @@ namespace UnityEngine
 
 		static Action action(MonoBehaviour _target, string _name)
 		{
-			MethodInfo m = Method(_target.GetType(), _name);
+			MethodInfo m = method(_target.GetType(), _name);
 			return m == null || m.GetParameters().Length > 0 ? null : (Action)Delegate.CreateDelegate(typeof(Action), _target, m);
 		}
 
@@ -131,11 +111,8 @@ namespace UnityEngine
 
 		internal static void RefreshTree(GameObject _go)
 		{
-			foreach (GameObject g in Tree(_go).ToArray())
-			{
-				foreach (Component c in g.components.ToArray())
-					Refresh(c);
-			}
+			foreach (Component c in Tree(_go).ToArray().SelectMany(g => g.components.ToArray()))
+				Refresh(c);
 		}
 
 		internal static void SwapTransform(GameObject _go, Transform _t)
@@ -143,18 +120,13 @@ namespace UnityEngine
 			Transform old = _go.transform;
 			_t.gameObject = _go;
 			_t.localPosition = old.localPosition;
-			_t.localRotation = old.localRotation;
 			_t.localScale = old.localScale;
 			foreach (Transform child in old.children.ToArray())
 				child.SetParent(_t, false);
-			Transform parent = old.parent;
 			_go.transform = _t;
 			_go.components[_go.components.IndexOf(old)] = _t;
-			if (parent != null)
-			{
-				parent.children[parent.children.IndexOf(old)] = _t;
-				typeof(Transform).GetField("parent_", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_t, parent);
-			}
+			if ((_t.parent_ = old.parent_) != null)
+				_t.parent_.children[_t.parent_.children.IndexOf(old)] = _t;
 		}
 
 		internal static void Destroy(Object _obj)
@@ -167,18 +139,15 @@ namespace UnityEngine
 					Destroy(child.gameObject);
 				foreach (Component c in go.components.ToArray())
 					destroyComponent(c);
-				if (go.transform.parent != null)
-					go.transform.parent.children.Remove(go.transform);
+				go.transform.parent?.children.Remove(go.transform);
 				roots.Remove(go);
-				go.destroyed = true;
 			}
 			else if (_obj is Component c && !(c is Transform))
 			{
 				destroyComponent(c);
 				c.gameObject.components.Remove(c);
 			}
-			else
-				_obj.destroyed = true;
+			_obj.destroyed = true;
 		}
 
 		static void destroyComponent(Component _c)
@@ -199,10 +168,7 @@ namespace UnityEngine
 			_c.destroyed = true;
 		}
 
-		internal static void Schedule(float _delay, bool _realtime, Action _action)
-		{
-			scheduled.Add(((_realtime ? Time.realtimeSinceStartup : Time.time) + _delay, _realtime, _action));
-		}
+		internal static void Schedule(float _delay, Action _action) => scheduled.Add((Time.time + _delay, _action));
 
 		// ---- Coroutines -------------------------------------------------------------------
 
@@ -210,13 +176,12 @@ namespace UnityEngine
 		{
 			Coroutine c = new Coroutine { owner = _owner, routine = _routine };
 			// As in the engine, an inactive object cannot start a coroutine.
-			if (_owner == null || !_owner.gameObject.activeInHierarchy)
+			c.finished = _owner == null || !_owner.gameObject.activeInHierarchy;
+			if (!c.finished)
 			{
-				c.finished = true;
-				return c;
+				coroutines.Add(c);
+				step(c);
 			}
-			coroutines.Add(c);
-			step(c);
 			return c;
 		}
 
@@ -236,16 +201,12 @@ namespace UnityEngine
 		{
 			switch (_c.wait)
 			{
-				case null:
-					return Time.frameCount >= _c.resumeFrame;
-				case WaitForSeconds w:
-					return Time.frameCount >= _c.resumeFrame && Time.time >= _c.resumeTime;
 				case Coroutine other:
 					return other.finished;
 				case CustomYieldInstruction custom:
 					return !custom.keepWaiting;
 				default:
-					return true;
+					return Time.frameCount >= _c.resumeFrame && Time.time >= _c.resumeTime;
 			}
 		}
 
@@ -269,17 +230,9 @@ namespace UnityEngine
 				return;
 			}
 			object current = _c.routine.Current;
-			_c.wait = null;
 			_c.resumeFrame = Time.frameCount + 1;
-			if (current is WaitForSeconds w)
-			{
-				_c.wait = w;
-				_c.resumeTime = Time.time + w.seconds;
-			}
-			else if (current is IEnumerator nested)
-				_c.wait = StartCoroutine(_c.owner, nested);
-			else if (current is Coroutine || current is CustomYieldInstruction)
-				_c.wait = current;
+			_c.resumeTime = current is WaitForSeconds w ? Time.time + w.seconds : 0f;
+			_c.wait = current is IEnumerator nested ? StartCoroutine(_c.owner, nested) : current is Coroutine || current is CustomYieldInstruction ? current : null;
 		}
 
 		// ---- Copies ---------------------------------------------------------------------
@@ -287,11 +240,9 @@ namespace UnityEngine
 		internal static T Instantiate<T>(T _original, Transform _parent) where T : Object
 		{
 			GameObject source = _original as GameObject ?? (_original as Component)?.gameObject;
-			if (source == null)
-				throw new ArgumentException("Instantiate needs a GameObject or a Component");
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-			deferDepth++;
 			GameObject copy;
+			deferDepth++;
 			try
 			{
 				copy = copyTree(source, map);
@@ -315,10 +266,7 @@ namespace UnityEngine
 			GameObject copy = new GameObject(_source.name);
 			copy.activeSelf_ = _source.activeSelf_;
 			if (_source.transform is RectTransform rt)
-			{
-				SwapTransform(copy, new RectTransform());
-				((RectTransform)copy.transform).sizeDelta = rt.sizeDelta;
-			}
+				copy.AddComponent<RectTransform>().sizeDelta = rt.sizeDelta;
 			copy.transform.localPosition = _source.transform.localPosition;
 			copy.transform.localRotation = _source.transform.localRotation;
 			copy.transform.localScale = _source.transform.localScale;
@@ -337,18 +285,13 @@ namespace UnityEngine
 			return copy;
 		}
 
-		static bool serialized(FieldInfo _f)
-		{
-			return !_f.IsStatic && !_f.IsNotSerialized && (_f.IsPublic || _f.IsDefined(typeof(SerializeField), true)) && !_f.Name.Contains("k__BackingField");
-		}
-
 		// Copies what the engine serializes (public and [SerializeField] fields); a reference to
 		// an object inside the copied tree points at its copy.
 		static void copyFields(object _from, object _to, Dictionary<Object, Object> _map)
 		{
-			for (Type t = _from.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+			for (Type t = _from.GetType(); t != typeof(Component) && t != typeof(object); t = t.BaseType)
 			{
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(serialized))
+				foreach (FieldInfo f in t.GetFields(declared).Where(f => !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))))
 				{
 					object value = copyValue(f.GetValue(_from), _map);
 					if (value != notSerialized)
@@ -357,42 +300,29 @@ namespace UnityEngine
 			}
 		}
 
-		static readonly object notSerialized = new object();
-
 		static object copyValue(object _value, Dictionary<Object, Object> _map)
 		{
-			switch (_value)
-			{
-				case null:
-					return null;
-				case Object o:
-					return _map.TryGetValue(o, out Object mapped) ? mapped : o;
-				case string _:
-					return _value;
-				case Array a:
-					Array arr = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
-					for (int i = 0; i < a.Length; i++)
-					{
-						object item = copyValue(a.GetValue(i), _map);
-						if (item == notSerialized)
-							return notSerialized;
-						arr.SetValue(item, i);
-					}
-					return arr;
-				case IList list when _value.GetType().IsGenericType && _value.GetType().GetGenericTypeDefinition() == typeof(List<>):
-					IList copy = (IList)Activator.CreateInstance(_value.GetType());
-					foreach (object item in list)
-					{
-						object itemCopy = copyValue(item, _map);
-						if (itemCopy == notSerialized)
-							return notSerialized;
-						copy.Add(itemCopy);
-					}
-					return copy;
-			}
-			Type type = _value.GetType();
-			if (type.IsValueType)
+			Type type = _value?.GetType();
+			if (_value == null || _value is string || type.IsValueType)
 				return _value;
+			if (_value is Object o)
+				return _map.TryGetValue(o, out Object mapped) ? mapped : o;
+			if (_value is Array || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+			{
+				IList items = (IList)_value;
+				object[] copies = items.Cast<object>().Select(i => copyValue(i, _map)).ToArray();
+				if (copies.Contains(notSerialized))
+					return notSerialized;
+				IList copy = _value is Array ? Array.CreateInstance(type.GetElementType(), items.Count) : (IList)Activator.CreateInstance(type);
+				for (int i = 0; i < copies.Length; i++)
+				{
+					if (copy is Array)
+						copy[i] = copies[i];
+					else
+						copy.Add(copies[i]);
+				}
+				return copy;
+			}
 			// Only the project's own [Serializable] classes are copied field by field, as the
 			// engine does; other types keep the value that the new object was built with.
 			if (!type.IsSerializable || _value is Delegate || (type.Namespace ?? "").StartsWith("System"))
@@ -410,19 +340,13 @@ namespace UnityEngine
 			Input.BeginFrame();
 			if (pendingScene != null)
 				LoadScene();
-			foreach ((float at, bool realtime, Action action) s in scheduled.ToArray())
+			foreach ((float at, Action action) s in scheduled.Where(s => Time.time >= s.at).ToArray())
 			{
-				if ((s.realtime ? Time.realtimeSinceStartup : Time.time) >= s.at)
-				{
-					scheduled.Remove(s);
-					s.action();
-				}
+				scheduled.Remove(s);
+				s.action();
 			}
-			while (pendingStart.Count > 0)
+			for (MonoBehaviour[] starting; (starting = pendingStart.Where(b => b.live).ToArray()).Length > 0;)
 			{
-				MonoBehaviour[] starting = pendingStart.Where(b => b.live).ToArray();
-				if (starting.Length == 0)
-					break;
 				foreach (MonoBehaviour b in starting)
 				{
 					pendingStart.Remove(b);
@@ -433,16 +357,16 @@ namespace UnityEngine
 					}
 				}
 			}
-			foreach (MonoBehaviour b in behaviours.ToArray())
+			foreach (MonoBehaviour b in behaviours.Where(b => b.update != null).ToArray())
 			{
-				if (b.update != null && b.live && b.started)
+				if (b.live && b.started)
 					b.update();
 			}
 			foreach (Coroutine c in coroutines.ToArray())
 				step(c);
-			foreach (MonoBehaviour b in behaviours.ToArray())
+			foreach (MonoBehaviour b in behaviours.Where(b => b.lateUpdate != null).ToArray())
 			{
-				if (b.lateUpdate != null && b.live && b.started)
+				if (b.live && b.started)
 					b.lateUpdate();
 			}
 			Input.EndFrame();
@@ -450,13 +374,11 @@ namespace UnityEngine
 
 		internal static void LoadScene()
 		{
-			string name = pendingScene;
+			Action build = scenes[pendingScene];
+			activeScene = pendingScene;
 			pendingScene = null;
-			if (!scenes.TryGetValue(name, out Action build))
-				throw new ArgumentException("No scene named " + name);
 			foreach (GameObject root in roots.Where(r => !r.dontDestroy && !r.isAsset).ToArray())
 				Destroy(root);
-			activeScene = name;
 			deferDepth++;
 			try
 			{
@@ -482,7 +404,9 @@ namespace UnityEngine
 			pendingScene = null;
 			activeScene = "";
 			Time.Reset();
-			Input.Reset();
+			Input.held.Clear();
+			Input.fed.Clear();
+			Input.EndFrame();
 		}
 
 		internal static void SendToAll(string _message, object _value)

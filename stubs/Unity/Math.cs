@@ -7,47 +7,25 @@ namespace UnityEngine
 	[Serializable]
 	public struct Vector2
 	{
-		public float x;
-		public float y;
+		public float x, y;
 
-		public Vector2(float _x, float _y)
-		{
-			x = _x;
-			y = _y;
-		}
+		public Vector2(float _x, float _y) { x = _x; y = _y; }
 
-		public static Vector2 zero => new Vector2(0f, 0f);
 		public static Vector2 one => new Vector2(1f, 1f);
-		public float magnitude => (float)Math.Sqrt(x * x + y * y);
-
-		public static Vector2 operator +(Vector2 _a, Vector2 _b) => new Vector2(_a.x + _b.x, _a.y + _b.y);
 		public static Vector2 operator -(Vector2 _a, Vector2 _b) => new Vector2(_a.x - _b.x, _a.y - _b.y);
-		public static Vector2 operator *(Vector2 _a, float _d) => new Vector2(_a.x * _d, _a.y * _d);
 		public static Vector2 operator *(float _d, Vector2 _a) => new Vector2(_a.x * _d, _a.y * _d);
-		public static Vector2 operator /(Vector2 _a, float _d) => new Vector2(_a.x / _d, _a.y / _d);
 		public static implicit operator Vector3(Vector2 _v) => new Vector3(_v.x, _v.y, 0f);
 		public static implicit operator Vector2(Vector3 _v) => new Vector2(_v.x, _v.y);
-
 		public override string ToString() => string.Format("({0:0.##}, {1:0.##})", x, y);
 	}
 
 	[Serializable]
 	public struct Vector3
 	{
-		public float x;
-		public float y;
-		public float z;
+		public float x, y, z;
 
-		public Vector3(float _x, float _y, float _z)
-		{
-			x = _x;
-			y = _y;
-			z = _z;
-		}
-
-		public Vector3(float _x, float _y) : this(_x, _y, 0f)
-		{
-		}
+		public Vector3(float _x, float _y, float _z) { x = _x; y = _y; z = _z; }
+		public Vector3(float _x, float _y) : this(_x, _y, 0f) { }
 
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
@@ -59,30 +37,16 @@ namespace UnityEngine
 		public static Vector3 back => new Vector3(0f, 0f, -1f);
 
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-
-		public Vector3 normalized
-		{
-			get
-			{
-				float m = magnitude;
-				return m > 1e-5f ? this / m : zero;
-			}
-		}
+		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
 		public static Vector3 LerpUnclamped(Vector3 _a, Vector3 _b, float _t) => _a + (_b - _a) * _t;
-		public static Vector3 Lerp(Vector3 _a, Vector3 _b, float _t) => LerpUnclamped(_a, _b, Mathf.Clamp01(_t));
-		public static float Distance(Vector3 _a, Vector3 _b) => (_a - _b).magnitude;
-		public static Vector3 Scale(Vector3 _a, Vector3 _b) => new Vector3(_a.x * _b.x, _a.y * _b.y, _a.z * _b.z);
-
 		public static Vector3 operator +(Vector3 _a, Vector3 _b) => new Vector3(_a.x + _b.x, _a.y + _b.y, _a.z + _b.z);
 		public static Vector3 operator -(Vector3 _a, Vector3 _b) => new Vector3(_a.x - _b.x, _a.y - _b.y, _a.z - _b.z);
-		public static Vector3 operator -(Vector3 _a) => new Vector3(-_a.x, -_a.y, -_a.z);
 		public static Vector3 operator *(Vector3 _a, float _d) => new Vector3(_a.x * _d, _a.y * _d, _a.z * _d);
-		public static Vector3 operator *(float _d, Vector3 _a) => new Vector3(_a.x * _d, _a.y * _d, _a.z * _d);
+		public static Vector3 operator *(float _d, Vector3 _a) => _a * _d;
 		public static Vector3 operator /(Vector3 _a, float _d) => new Vector3(_a.x / _d, _a.y / _d, _a.z / _d);
 		public static bool operator ==(Vector3 _a, Vector3 _b) => (_a - _b).magnitude < 1e-5f;
 		public static bool operator !=(Vector3 _a, Vector3 _b) => !(_a == _b);
-
 		public override bool Equals(object _other) => _other is Vector3 v && this == v;
 		public override int GetHashCode() => x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2;
 		public override string ToString() => string.Format("({0:0.##}, {1:0.##}, {2:0.##})", x, y, z);
@@ -97,60 +61,30 @@ namespace UnityEngine
 		Vector3 euler;
 
 		public static Quaternion identity => new Quaternion();
-
 		public Vector3 eulerAngles => euler;
-
-		public static Quaternion Euler(Vector3 _euler)
-		{
-			return new Quaternion { euler = _euler };
-		}
-
-		public static Quaternion Euler(float _x, float _y, float _z)
-		{
-			return Euler(new Vector3(_x, _y, _z));
-		}
+		public static Quaternion Euler(Vector3 _euler) => new Quaternion { euler = _euler };
 
 		public static Vector3 operator *(Quaternion _q, Vector3 _v)
 		{
 			double rz = _q.euler.z * Math.PI / 180.0, ry = _q.euler.y * Math.PI / 180.0, rx = _q.euler.x * Math.PI / 180.0;
 			double x = _v.x * Math.Cos(rz) - _v.y * Math.Sin(rz), y = _v.x * Math.Sin(rz) + _v.y * Math.Cos(rz), z = _v.z;
 			double x2 = x * Math.Cos(ry) + z * Math.Sin(ry), z2 = -x * Math.Sin(ry) + z * Math.Cos(ry);
-			double y3 = y * Math.Cos(rx) - z2 * Math.Sin(rx), z3 = y * Math.Sin(rx) + z2 * Math.Cos(rx);
-			return new Vector3((float)x2, (float)y3, (float)z3);
+			return new Vector3((float)x2, (float)(y * Math.Cos(rx) - z2 * Math.Sin(rx)), (float)(y * Math.Sin(rx) + z2 * Math.Cos(rx)));
 		}
 	}
 
 	[Serializable]
 	public struct Color
 	{
-		public float r;
-		public float g;
-		public float b;
-		public float a;
+		public float r, g, b, a;
 
-		public Color(float _r, float _g, float _b, float _a)
-		{
-			r = _r;
-			g = _g;
-			b = _b;
-			a = _a;
-		}
-
-		public Color(float _r, float _g, float _b) : this(_r, _g, _b, 1f)
-		{
-		}
+		public Color(float _r, float _g, float _b, float _a) { r = _r; g = _g; b = _b; a = _a; }
+		public Color(float _r, float _g, float _b) : this(_r, _g, _b, 1f) { }
 
 		public static Color white => new Color(1f, 1f, 1f, 1f);
 		public static Color black => new Color(0f, 0f, 0f, 1f);
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
-
-		public static Color LerpUnclamped(Color _a, Color _b, float _t)
-		{
-			return new Color(_a.r + (_b.r - _a.r) * _t, _a.g + (_b.g - _a.g) * _t, _a.b + (_b.b - _a.b) * _t, _a.a + (_b.a - _a.a) * _t);
-		}
-
-		public static bool operator ==(Color _a, Color _b) => _a.r == _b.r && _a.g == _b.g && _a.b == _b.b && _a.a == _b.a;
-		public static bool operator !=(Color _a, Color _b) => !(_a == _b);
+		public static bool operator ==(Color _x, Color _y) => _x.r == _y.r && _x.g == _y.g && _x.b == _y.b && _x.a == _y.a;
+		public static bool operator !=(Color _x, Color _y) => !(_x == _y);
 		public override bool Equals(object _other) => _other is Color c && this == c;
 		public override int GetHashCode() => r.GetHashCode() ^ g.GetHashCode() ^ b.GetHashCode() ^ a.GetHashCode();
 		public override string ToString() => string.Format("RGBA({0:0.###}, {1:0.###}, {2:0.###}, {3:0.###})", r, g, b, a);
@@ -159,11 +93,7 @@ namespace UnityEngine
 	[Serializable]
 	public struct Bounds
 	{
-		public Bounds(Vector3 _center, Vector3 _size)
-		{
-			center = _center;
-			size = _size;
-		}
+		public Bounds(Vector3 _center, Vector3 _size) { center = _center; size = _size; }
 
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; }
@@ -173,13 +103,7 @@ namespace UnityEngine
 	[Serializable]
 	public struct Rect
 	{
-		public Rect(float _x, float _y, float _width, float _height)
-		{
-			x = _x;
-			y = _y;
-			width = _width;
-			height = _height;
-		}
+		public Rect(float _x, float _y, float _width, float _height) { x = _x; y = _y; width = _width; height = _height; }
 
 		public float x { get; set; }
 		public float y { get; set; }
@@ -192,62 +116,35 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 
 		public static float Abs(float _f) => Math.Abs(_f);
-		public static int Abs(int _i) => Math.Abs(_i);
 		public static float Sign(float _f) => _f >= 0f ? 1f : -1f;
-		public static float Min(float _a, float _b) => _a < _b ? _a : _b;
-		public static float Max(float _a, float _b) => _a > _b ? _a : _b;
-		public static int Min(int _a, int _b) => _a < _b ? _a : _b;
-		public static int Max(int _a, int _b) => _a > _b ? _a : _b;
+		public static float Min(float _a, float _b) => Math.Min(_a, _b);
+		public static float Max(float _a, float _b) => Math.Max(_a, _b);
 		public static float Sin(float _f) => (float)Math.Sin(_f);
 		public static float Cos(float _f) => (float)Math.Cos(_f);
 		public static float Sqrt(float _f) => (float)Math.Sqrt(_f);
 		public static float Pow(float _f, float _p) => (float)Math.Pow(_f, _p);
-		public static int RoundToInt(float _f) => (int)Math.Round(_f, MidpointRounding.ToEven);
 		public static int CeilToInt(float _f) => (int)Math.Ceiling(_f);
 		public static int FloorToInt(float _f) => (int)Math.Floor(_f);
 		public static float Clamp01(float _value) => Clamp(_value, 0f, 1f);
-		public static float Lerp(float _a, float _b, float _t) => _a + (_b - _a) * Clamp01(_t);
-		public static float MoveTowards(float _current, float _target, float _maxDelta) => Abs(_target - _current) <= _maxDelta ? _target : _current + Sign(_target - _current) * _maxDelta;
-		public static bool Approximately(float _a, float _b) => Abs(_b - _a) < Max(1E-06f * Max(Abs(_a), Abs(_b)), float.Epsilon * 8f);
+		public static float Clamp(float _value, float _min, float _max) => _value < _min ? _min : _value > _max ? _max : _value;
 
-		public static float Clamp(float _value, float _min, float _max)
-		{
-			if (_value < _min)
-				return _min;
-			return _value > _max ? _max : _value;
-		}
-
-		// The engine checks the lower bound first, so a range whose top is under its bottom
-		// returns the bottom for a value beneath it.
-		public static int Clamp(int _value, int _min, int _max)
-		{
-			if (_value < _min)
-				return _min;
-			return _value > _max ? _max : _value;
-		}
+		// The lower bound is checked first, so a range whose top is under its bottom returns the
+		// bottom for a value beneath it, as in the engine.
+		public static int Clamp(int _value, int _min, int _max) => _value < _min ? _min : _value > _max ? _max : _value;
 	}
 
 	public static class Random
 	{
 		static System.Random generator = new System.Random();
 
-		public static void InitState(int _seed)
-		{
-			generator = new System.Random(_seed);
-		}
+		public static void InitState(int _seed) => generator = new System.Random(_seed);
 
 		public static float value => (float)generator.NextDouble();
 
 		/// <summary>Both ends inclusive.</summary>
-		public static float Range(float _min, float _max)
-		{
-			return _min + (_max - _min) * value;
-		}
+		public static float Range(float _min, float _max) => _min + (_max - _min) * value;
 
 		/// <summary>The upper end is exclusive; an empty range returns its lower end.</summary>
-		public static int Range(int _min, int _max)
-		{
-			return _max <= _min ? _min : generator.Next(_min, _max);
-		}
+		public static int Range(int _min, int _max) => _max <= _min ? _min : generator.Next(_min, _max);
 	}
 }

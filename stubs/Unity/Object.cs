@@ -14,51 +14,22 @@ namespace UnityEngine
 
 		public virtual string name { get; set; }
 
-		static bool isNull(Object _o)
-		{
-			return ReferenceEquals(_o, null) || _o.destroyed;
-		}
+		static bool isNull(Object _o) => ReferenceEquals(_o, null) || _o.destroyed;
 
 		// As in the engine, a destroyed object compares equal to null.
-		public static bool operator ==(Object _a, Object _b)
-		{
-			bool aNull = isNull(_a), bNull = isNull(_b);
-			if (aNull || bNull)
-				return aNull && bNull;
-			return ReferenceEquals(_a, _b);
-		}
-
-		public static bool operator !=(Object _a, Object _b)
-		{
-			return !(_a == _b);
-		}
-
-		public static implicit operator bool(Object _o)
-		{
-			return !isNull(_o);
-		}
-
-		public override bool Equals(object _other)
-		{
-			return _other is Object o ? this == o : (_other == null && destroyed);
-		}
-
-		public override int GetHashCode()
-		{
-			return base.GetHashCode();
-		}
-
-		public override string ToString()
-		{
-			return name;
-		}
+		public static bool operator ==(Object _a, Object _b) => isNull(_a) || isNull(_b) ? isNull(_a) && isNull(_b) : ReferenceEquals(_a, _b);
+		public static bool operator !=(Object _a, Object _b) => !(_a == _b);
+		public static implicit operator bool(Object _o) => !isNull(_o);
+		public override bool Equals(object _other) => _other is Object o ? this == o : _other == null && destroyed;
+		public override int GetHashCode() => base.GetHashCode();
+		public override string ToString() => name;
 
 		public static void Destroy(Object _obj, float _t = 0f)
 		{
 			if (_obj == null)
 				return;
 			if (_t > 0f)
-				Engine.Schedule(_t, false, () => Engine.Destroy(_obj));
+				Engine.Schedule(_t, () => Engine.Destroy(_obj));
 			else
 				Engine.Destroy(_obj);
 		}
@@ -70,63 +41,33 @@ namespace UnityEngine
 				go.transform.root.gameObject.dontDestroy = true;
 		}
 
-		public static T Instantiate<T>(T _original) where T : Object
-		{
-			return Engine.Instantiate(_original, null);
-		}
-
-		public static T Instantiate<T>(T _original, Transform _parent) where T : Object
-		{
-			return Engine.Instantiate(_original, _parent);
-		}
-
-		public static T Instantiate<T>(T _original, Transform _parent, bool _worldPositionStays) where T : Object
-		{
-			return Engine.Instantiate(_original, _parent);
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return Engine.FindAll<T>().FirstOrDefault();
-		}
-
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			return Engine.FindAll<T>().ToArray();
-		}
+		public static T Instantiate<T>(T _original) where T : Object => Engine.Instantiate(_original, null);
+		public static T Instantiate<T>(T _original, Transform _parent) where T : Object => Engine.Instantiate(_original, _parent);
+		public static T Instantiate<T>(T _original, Transform _parent, bool _worldPositionStays) where T : Object => Engine.Instantiate(_original, _parent);
+		public static T FindObjectOfType<T>() where T : Object => Engine.FindAll<T>().FirstOrDefault();
+		public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindAll<T>().ToArray();
 	}
 
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool activeSelf_ = true;
-		internal bool isAsset;
-		internal bool dontDestroy;
+		internal bool activeSelf_ = true, isAsset, dontDestroy;
 
 		public Transform transform { get; internal set; }
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
-		public GameObject(string _name, params Type[] _components)
+		public GameObject(string _name = "New Game Object", params Type[] _components)
 		{
 			name = _name;
 			transform = _components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
 			transform.gameObject = this;
 			components.Add(transform);
 			Engine.roots.Add(this);
-			foreach (Type t in _components)
-			{
-				if (!typeof(Transform).IsAssignableFrom(t))
-					AddComponent(t);
-			}
+			foreach (Type t in _components.Where(t => !typeof(Transform).IsAssignableFrom(t)))
+				AddComponent(t);
 		}
 
 		public GameObject gameObject => this;
-
 		public bool activeSelf => activeSelf_;
-
 		public bool activeInHierarchy => activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		public void SetActive(bool value)
@@ -137,10 +78,7 @@ namespace UnityEngine
 			Engine.RefreshTree(this);
 		}
 
-		public T AddComponent<T>() where T : Component
-		{
-			return (T)AddComponent(typeof(T));
-		}
+		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
 		public Component AddComponent(Type _type)
 		{
@@ -152,11 +90,8 @@ namespace UnityEngine
 			}
 			foreach (RequireComponent req in _type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type needed in new[] { req.m_Type0, req.m_Type1 })
-				{
-					if (needed != null && GetComponent(needed) == null)
-						AddComponent(needed);
-				}
+				if (GetComponent(req.m_Type0) == null)
+					AddComponent(req.m_Type0);
 			}
 			Component c = (Component)Activator.CreateInstance(_type, true);
 			c.gameObject = this;
@@ -165,82 +100,36 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T GetComponent<T>()
-		{
-			return components.OfType<T>().FirstOrDefault();
-		}
+		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+		public Component GetComponent(Type _type) => components.FirstOrDefault(_type.IsInstanceOfType);
+		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+		public T GetComponentInChildren<T>(bool _includeInactive = false) => GetComponentsInChildren<T>(_includeInactive).FirstOrDefault();
+		public T[] GetComponentsInChildren<T>(bool _includeInactive = false) => Engine.Tree(this).Where(g => _includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
 
-		public Component GetComponent(Type _type)
-		{
-			return components.FirstOrDefault(c => _type.IsInstanceOfType(c));
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return components.OfType<T>().ToArray();
-		}
-
-		public T GetComponentInChildren<T>(bool _includeInactive = false)
-		{
-			return GetComponentsInChildren<T>(_includeInactive).FirstOrDefault();
-		}
-
-		public T[] GetComponentsInChildren<T>(bool _includeInactive = false)
-		{
-			return Engine.Tree(this).Where(g => _includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
-		}
-
-		public void SendMessage(string _methodName, object _value = null)
-		{
-			if (activeInHierarchy)
-			{
-				foreach (Component c in components.ToArray())
-					Engine.SendMessage(c, _methodName, _value);
-			}
-		}
-
+		/// <summary>Messages reach only active objects, as in the engine.</summary>
 		public void BroadcastMessage(string _methodName, object _parameter = null)
 		{
 			foreach (GameObject g in Engine.Tree(this).Where(g => g.activeInHierarchy).ToArray())
-				g.SendMessage(_methodName, _parameter);
+			{
+				foreach (Component c in g.components.ToArray())
+					Engine.SendMessage(c, _methodName, _parameter);
+			}
 		}
 
-		public static GameObject Find(string _name)
-		{
-			return Engine.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == _name);
-		}
+		public static GameObject Find(string _name) => Engine.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == _name);
 	}
 
 	public class Component : Object
 	{
-		GameObject go;
+		public GameObject gameObject { get; internal set; }
+		public Transform transform => gameObject.transform;
+		public override string name { get => gameObject.name; set => gameObject.name = value; }
 
-		public GameObject gameObject
-		{
-			get { return go; }
-			internal set { go = value; }
-		}
-
-		public Transform transform => go.transform;
-
-		public override string name
-		{
-			get { return go.name; }
-			set { go.name = value; }
-		}
-
-		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type _type) => go.GetComponent(_type);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
-		public T GetComponentInChildren<T>(bool _includeInactive = false) => go.GetComponentInChildren<T>(_includeInactive);
-		public T[] GetComponentsInChildren<T>(bool _includeInactive = false) => go.GetComponentsInChildren<T>(_includeInactive);
-		public void SendMessage(string _methodName, object _value = null) => go.SendMessage(_methodName, _value);
-		public void BroadcastMessage(string _methodName, object _parameter = null) => go.BroadcastMessage(_methodName, _parameter);
-
-		public override string ToString()
-		{
-			return go.name + " (" + GetType().Name + ")";
-		}
+		public T GetComponent<T>() => gameObject.GetComponent<T>();
+		public T GetComponentInChildren<T>(bool _includeInactive = false) => gameObject.GetComponentInChildren<T>(_includeInactive);
+		public T[] GetComponentsInChildren<T>(bool _includeInactive = false) => gameObject.GetComponentsInChildren<T>(_includeInactive);
+		public void BroadcastMessage(string _methodName, object _parameter = null) => gameObject.BroadcastMessage(_methodName, _parameter);
+		public override string ToString() => gameObject.name + " (" + GetType().Name + ")";
 	}
 
 	public class Behaviour : Component
@@ -250,7 +139,7 @@ namespace UnityEngine
 
 		public bool enabled
 		{
-			get { return m_Enabled; }
+			get => m_Enabled;
 			set
 			{
 				if (m_Enabled == value)
@@ -265,16 +154,10 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool awoken;
-		internal bool live;
-		internal bool started;
-		internal Action update;
-		internal Action lateUpdate;
+		internal bool awoken, live, started;
+		internal Action update, lateUpdate;
 
-		public Coroutine StartCoroutine(IEnumerator _routine)
-		{
-			return Engine.StartCoroutine(this, _routine);
-		}
+		public Coroutine StartCoroutine(IEnumerator _routine) => Engine.StartCoroutine(this, _routine);
 
 		public void StopCoroutine(Coroutine _routine)
 		{
@@ -282,14 +165,6 @@ namespace UnityEngine
 				Engine.StopCoroutine(_routine);
 		}
 
-		public void StopCoroutine(IEnumerator _routine)
-		{
-			Engine.StopCoroutines(c => c.owner == this && c.routine == _routine);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(c => c.owner == this);
-		}
+		public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
 	}
 }

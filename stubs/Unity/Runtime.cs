@@ -17,20 +17,13 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup => unscaledTime;
 		public static int frameCount { get; private set; }
-
-		public static float timeScale
-		{
-			get { return scale; }
-			set { scale = Math.Max(0f, value); }
-		}
+		public static float timeScale { get => scale; set => scale = Math.Max(0f, value); }
 
 		internal static void Advance(float _dt)
 		{
 			frameCount++;
-			unscaledDeltaTime = _dt;
-			unscaledTime += _dt;
-			deltaTime = _dt * scale;
-			time += deltaTime;
+			unscaledTime += unscaledDeltaTime = _dt;
+			time += deltaTime = _dt * scale;
 		}
 
 		internal static void Reset()
@@ -41,31 +34,18 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode
-	{
-		None,
-		Escape,
-		Space,
-		Return,
-		Mouse0
-	}
+	public enum KeyCode { None, Escape, Space, Return, Mouse0 }
 
 	public static class Input
 	{
-		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-		internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-		internal static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		// What the host fed since the last frame; it takes effect as the next frame begins.
 		internal static readonly List<(KeyCode key, bool pressed)> fed = new List<(KeyCode, bool)>();
 
 		public static Vector3 mousePosition { get; internal set; }
-
 		public static bool anyKey => held.Count > 0;
 		public static bool anyKeyDown => down.Count > 0;
-		public static bool GetKey(KeyCode _key) => held.Contains(_key);
 		public static bool GetKeyDown(KeyCode _key) => down.Contains(_key);
-		public static bool GetKeyUp(KeyCode _key) => up.Contains(_key);
-		public static bool GetMouseButton(int _button) => _button == 0 && held.Contains(KeyCode.Mouse0);
 		public static bool GetMouseButtonDown(int _button) => _button == 0 && down.Contains(KeyCode.Mouse0);
 		public static bool GetMouseButtonUp(int _button) => _button == 0 && up.Contains(KeyCode.Mouse0);
 
@@ -86,13 +66,6 @@ namespace UnityEngine
 			down.Clear();
 			up.Clear();
 		}
-
-		internal static void Reset()
-		{
-			held.Clear();
-			fed.Clear();
-			EndFrame();
-		}
 	}
 
 	public static class Screen
@@ -107,86 +80,45 @@ namespace UnityEngine
 		}
 	}
 
-	public enum NetworkReachability
-	{
-		NotReachable,
-		ReachableViaCarrierDataNetwork,
-		ReachableViaLocalAreaNetwork
-	}
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
 		public static string persistentDataPath => Host.PersistentDataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity3d", "Game");
-
 		public static NetworkReachability internetReachability => Host.InternetReachability;
 	}
 
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone => true;
 	}
 
 	public static class Resources
 	{
-		public static T Load<T>(string _path) where T : Object
-		{
-			return Engine.resources.TryGetValue(_path, out Func<Object> load) ? load() as T : null;
-		}
-
-		public static AsyncOperation UnloadUnusedAssets()
-		{
-			return new AsyncOperation();
-		}
+		public static T Load<T>(string _path) where T : Object => Engine.resources.TryGetValue(_path, out Func<Object> load) ? load() as T : null;
+		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
 	}
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new()
-		{
-			return new T { name = typeof(T).Name };
-		}
-	}
-
-	public class Texture2D : Object
-	{
-		public Texture2D(int _width, int _height)
-		{
-			width = _width;
-			height = _height;
-		}
-
-		public int width { get; }
-		public int height { get; }
+		public static T CreateInstance<T>() where T : ScriptableObject, new() => new T { name = typeof(T).Name };
 	}
 
 	public class Sprite : Object
 	{
-		public Rect rect { get; private set; }
-
-		public static Sprite Create(Texture2D _texture, Rect _rect, Vector2 _pivot)
-		{
-			return new Sprite { rect = _rect };
-		}
 	}
 
 	public class AudioClip : Object
 	{
-		public float length { get; private set; }
-
-		public static AudioClip Create(string _name, int _lengthSamples, int _channels, int _frequency, bool _stream)
-		{
-			return new AudioClip { name = _name, length = (float)_lengthSamples / _frequency };
-		}
+		public float length { get; set; }
 	}
 
 	/// <summary>
-	/// Plays its clip against real time, as sound does; isPlaying turns false when a clip that does
-	/// not loop has run its length.
+	/// Plays its clip against real time, as sound does; a clip that does not loop stops playing
+	/// when it has run its length.
 	/// </summary>
 	public class AudioSource : Behaviour
 	{
-		float startedAt;
-		float pausedAt = -1f;
+		float startedAt, pausedAt = -1f;
 		bool playing;
 
 		public AudioClip clip { get; set; }
@@ -194,24 +126,15 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool mute { get; set; }
-
 		public bool isPlaying => playing && pausedAt < 0f && clip != null && (loop || Time.realtimeSinceStartup - startedAt < clip.length / Math.Max(0.01f, Math.Abs(pitch)));
 
-		public void Play()
-		{
-			PlayDelayed(0f);
-		}
+		public void Play() => PlayDelayed(0f);
 
 		public void PlayDelayed(float _delay)
 		{
 			playing = true;
 			pausedAt = -1f;
 			startedAt = Time.realtimeSinceStartup + _delay;
-		}
-
-		public void Stop()
-		{
-			playing = false;
 		}
 
 		public void Pause()
@@ -223,10 +146,8 @@ namespace UnityEngine
 		public void UnPause()
 		{
 			if (pausedAt >= 0f)
-			{
 				startedAt += Time.realtimeSinceStartup - pausedAt;
-				pausedAt = -1f;
-			}
+			pausedAt = -1f;
 		}
 	}
 
@@ -237,8 +158,6 @@ namespace UnityEngine
 	{
 		[SerializeField]
 		private Vector3 size = new Vector3(100f, 100f, 0f);
-
-		public bool enabled { get; set; } = true;
 
 		public Bounds bounds => new Bounds(transform.position, size);
 	}
@@ -252,19 +171,11 @@ namespace UnityEngine
 		[SerializeField]
 		private Color m_Color = Color.white;
 
-		public Sprite sprite { get; set; }
-
-		public Color color
-		{
-			get { return m_Color; }
-			set { m_Color = value; }
-		}
+		public Color color { get => m_Color; set => m_Color = value; }
 	}
 
 	public class Camera : Behaviour
 	{
-		public static Camera main => FindObjectOfType<Camera>();
-
 		/// <summary>The enabled cameras, as in the engine.</summary>
 		public static Camera[] allCameras => Array.FindAll(FindObjectsOfType<Camera>(), c => c.enabled);
 	}
@@ -287,10 +198,7 @@ namespace UnityEngine
 	{
 		internal readonly float seconds;
 
-		public WaitForSeconds(float _seconds)
-		{
-			seconds = _seconds;
-		}
+		public WaitForSeconds(float _seconds) => seconds = _seconds;
 	}
 
 	public abstract class CustomYieldInstruction
@@ -302,11 +210,7 @@ namespace UnityEngine
 	{
 		readonly float until;
 
-		public WaitForSecondsRealtime(float _seconds)
-		{
-			until = Time.realtimeSinceStartup + _seconds;
-		}
-
+		public WaitForSecondsRealtime(float _seconds) => until = Time.realtimeSinceStartup + _seconds;
 		public override bool keepWaiting => Time.realtimeSinceStartup < until;
 	}
 
@@ -314,11 +218,7 @@ namespace UnityEngine
 	{
 		readonly Func<bool> predicate;
 
-		public WaitUntil(Func<bool> _predicate)
-		{
-			predicate = _predicate;
-		}
-
+		public WaitUntil(Func<bool> _predicate) => predicate = _predicate;
 		public override bool keepWaiting => !predicate();
 	}
 
@@ -336,22 +236,12 @@ namespace UnityEngine
 	{
 	}
 
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class RequireComponent : Attribute
 	{
 		public Type m_Type0;
-		public Type m_Type1;
 
-		public RequireComponent(Type _requiredComponent)
-		{
-			m_Type0 = _requiredComponent;
-		}
-
-		public RequireComponent(Type _requiredComponent, Type _requiredComponent2)
-		{
-			m_Type0 = _requiredComponent;
-			m_Type1 = _requiredComponent2;
-		}
+		public RequireComponent(Type _requiredComponent) => m_Type0 = _requiredComponent;
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
@@ -370,14 +260,8 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		/// <summary>As in the engine, the scene changes as the next frame begins.</summary>
-		public static void LoadScene(string _sceneName)
-		{
-			Engine.pendingScene = _sceneName;
-		}
+		public static void LoadScene(string _sceneName) => Engine.pendingScene = _sceneName;
 
-		public static Scene GetActiveScene()
-		{
-			return new Scene { name = Engine.activeScene };
-		}
+		public static Scene GetActiveScene() => new Scene { name = Engine.activeScene };
 	}
 }

@@ -9,44 +9,21 @@ namespace UnityEngine
 	public class Transform : Component, IEnumerable
 	{
 		internal readonly List<Transform> children = new List<Transform>();
-		Transform parent_;
+		internal Transform parent_;
 
 		public Vector3 localPosition { get; set; }
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
-
-		public Transform parent
-		{
-			get { return parent_; }
-			set { SetParent(value); }
-		}
-
+		public Transform parent { get => parent_; set => SetParent(value); }
 		public Transform root => parent_ == null ? this : parent_.root;
-
 		public int childCount => children.Count;
+		public Quaternion rotation { get => localRotation; set => localRotation = value; }
+		public Vector3 eulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
 		public Vector3 position
 		{
-			get { return parent_ == null ? localPosition : parent_.position + localPosition; }
-			set { localPosition = parent_ == null ? value : value - parent_.position; }
-		}
-
-		public Quaternion rotation
-		{
-			get { return localRotation; }
-			set { localRotation = value; }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 localEulerAngles
-		{
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
+			get => parent_ == null ? localPosition : parent_.position + localPosition;
+			set => localPosition = parent_ == null ? value : value - parent_.position;
 		}
 
 		public void SetParent(Transform _parent, bool _worldPositionStays = true)
@@ -66,41 +43,14 @@ namespace UnityEngine
 			Engine.RefreshTree(gameObject);
 		}
 
-		public Transform GetChild(int _index)
-		{
-			return children[_index];
-		}
-
-		public Transform Find(string _name)
-		{
-			return children.Find(c => c.gameObject.name == _name);
-		}
-
-		public void SetAsLastSibling()
-		{
-			if (parent_ != null)
-			{
-				parent_.children.Remove(this);
-				parent_.children.Add(this);
-			}
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return children.ToArray().GetEnumerator();
-		}
+		public Transform GetChild(int _index) => children[_index];
+		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 	}
 
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-
-		public Vector2 anchoredPosition
-		{
-			get { return new Vector2(localPosition.x, localPosition.y); }
-			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-		}
-
+		public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
 		public Rect rect => new Rect(-sizeDelta.x / 2f, -sizeDelta.y / 2f, sizeDelta.x, sizeDelta.y);
 	}
 }

@@ -20,14 +20,8 @@ namespace UnityEngine.Events
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction _call) => listeners.Add(_call);
-		public void RemoveListener(UnityAction _call) => listeners.Remove(_call);
 		public void RemoveAllListeners() => listeners.Clear();
-
-		public void Invoke()
-		{
-			foreach (UnityAction call in listeners.ToArray())
-				call();
-		}
+		public void Invoke() => Array.ForEach(listeners.ToArray(), call => call());
 	}
 
 	[Serializable]
@@ -37,13 +31,7 @@ namespace UnityEngine.Events
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
 		public void AddListener(UnityAction<T0> _call) => listeners.Add(_call);
-		public void RemoveListener(UnityAction<T0> _call) => listeners.Remove(_call);
-
-		public void Invoke(T0 _arg0)
-		{
-			foreach (UnityAction<T0> call in listeners.ToArray())
-				call(_arg0);
-		}
+		public void Invoke(T0 _arg0) => Array.ForEach(listeners.ToArray(), call => call(_arg0));
 	}
 }
 
@@ -55,34 +43,24 @@ namespace UnityEngine.EventSystems
 
 	public class PointerEventData : BaseEventData
 	{
-		public Vector2 position { get; set; }
 	}
 
-	public interface IEventSystemHandler
-	{
-	}
-
-	public interface IPointerDownHandler : IEventSystemHandler
+	public interface IPointerDownHandler
 	{
 		void OnPointerDown(PointerEventData _eventData);
 	}
 
-	public interface IPointerUpHandler : IEventSystemHandler
+	public interface IPointerUpHandler
 	{
 		void OnPointerUp(PointerEventData _eventData);
 	}
 
-	public interface IPointerClickHandler : IEventSystemHandler
+	public interface IPointerClickHandler
 	{
 		void OnPointerClick(PointerEventData _eventData);
 	}
 
-	public enum EventTriggerType
-	{
-		PointerDown = 2,
-		PointerUp = 3,
-		PointerClick = 4
-	}
+	public enum EventTriggerType { PointerDown = 2, PointerUp = 3, PointerClick = 4 }
 
 	/// <summary>Hands the pointer events on its object to the callbacks set for them.</summary>
 	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
@@ -101,14 +79,7 @@ namespace UnityEngine.EventSystems
 
 		public List<Entry> triggers = new List<Entry>();
 
-		void execute(EventTriggerType _id, BaseEventData _data)
-		{
-			foreach (Entry e in triggers.ToArray())
-			{
-				if (e.eventID == _id)
-					e.callback.Invoke(_data);
-			}
-		}
+		void execute(EventTriggerType _id, BaseEventData _data) => triggers.FindAll(e => e.eventID == _id).ForEach(e => e.callback.Invoke(_data));
 
 		public void OnPointerDown(PointerEventData _eventData) => execute(EventTriggerType.PointerDown, _eventData);
 		public void OnPointerUp(PointerEventData _eventData) => execute(EventTriggerType.PointerUp, _eventData);
@@ -131,13 +102,7 @@ namespace UnityEngine.UI
 		[SerializeField]
 		private Color m_Color = Color.white;
 
-		public virtual Color color
-		{
-			get { return m_Color; }
-			set { m_Color = value; }
-		}
-
-		public bool raycastTarget { get; set; } = true;
+		public virtual Color color { get => m_Color; set => m_Color = value; }
 	}
 
 	public class Image : Graphic
@@ -145,15 +110,8 @@ namespace UnityEngine.UI
 		[SerializeField]
 		private Sprite m_Sprite;
 
-		public Sprite sprite
-		{
-			get { return m_Sprite; }
-			set { m_Sprite = value; }
-		}
-
+		public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
 		public float alphaHitTestMinimumThreshold { get; set; }
-
-		public float fillAmount { get; set; } = 1f;
 	}
 
 	public class Text : Graphic
@@ -161,11 +119,7 @@ namespace UnityEngine.UI
 		[SerializeField]
 		private string m_Text = "";
 
-		public virtual string text
-		{
-			get { return m_Text; }
-			set { m_Text = value ?? ""; }
-		}
+		public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
 	}
 
 	public class Selectable : MonoBehaviour
@@ -175,32 +129,10 @@ namespace UnityEngine.UI
 		[SerializeField]
 		private bool m_Interactable = true;
 
-		[SerializeField]
-		private Graphic m_TargetGraphic;
-
-		public bool interactable
-		{
-			get { return m_Interactable; }
-			set { m_Interactable = value; }
-		}
-
-		public Graphic targetGraphic
-		{
-			get { return m_TargetGraphic != null ? m_TargetGraphic : GetComponent<Graphic>(); }
-			set { m_TargetGraphic = value; }
-		}
-
-		public Image image => targetGraphic as Image;
-
-		public bool IsInteractable()
-		{
-			return m_Interactable && isActiveAndEnabled;
-		}
-
-		public virtual void Select()
-		{
-			selected = this;
-		}
+		public bool interactable { get => m_Interactable; set => m_Interactable = value; }
+		public Image image => GetComponent<Image>();
+		public bool IsInteractable() => m_Interactable && isActiveAndEnabled;
+		public virtual void Select() => selected = this;
 	}
 
 	public class Button : Selectable, IPointerClickHandler
@@ -213,11 +145,7 @@ namespace UnityEngine.UI
 		[SerializeField]
 		private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-		public ButtonClickedEvent onClick
-		{
-			get { return m_OnClick; }
-			set { m_OnClick = value; }
-		}
+		public ButtonClickedEvent onClick => m_OnClick;
 
 		public virtual void OnPointerClick(PointerEventData _eventData)
 		{
@@ -229,37 +157,11 @@ namespace UnityEngine.UI
 	public class Slider : Selectable
 	{
 		[SerializeField]
-		private float m_MinValue;
+		private float m_MinValue, m_MaxValue = 1f, m_Value;
 
-		[SerializeField]
-		private float m_MaxValue = 1f;
-
-		[SerializeField]
-		private float m_Value;
-
-		public float minValue
-		{
-			get { return m_MinValue; }
-			set { m_MinValue = value; }
-		}
-
-		public float maxValue
-		{
-			get { return m_MaxValue; }
-			set { m_MaxValue = value; }
-		}
-
-		public float value
-		{
-			get { return m_Value; }
-			set { m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); }
-		}
-
-		public float normalizedValue
-		{
-			get { return m_MaxValue == m_MinValue ? 0f : (m_Value - m_MinValue) / (m_MaxValue - m_MinValue); }
-			set { this.value = m_MinValue + (m_MaxValue - m_MinValue) * value; }
-		}
+		public float minValue { get => m_MinValue; set => m_MinValue = value; }
+		public float maxValue { get => m_MaxValue; set => m_MaxValue = value; }
+		public float value { get => m_Value; set => m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); }
 	}
 
 	public class CanvasScaler : Behaviour
@@ -267,12 +169,7 @@ namespace UnityEngine.UI
 		[SerializeField]
 		private Vector2 m_ReferenceResolution = new Vector2(800f, 600f);
 
-		public Vector2 referenceResolution
-		{
-			get { return m_ReferenceResolution; }
-			set { m_ReferenceResolution = value; }
-		}
-
+		public Vector2 referenceResolution { get => m_ReferenceResolution; set => m_ReferenceResolution = value; }
 		public float matchWidthOrHeight { get; set; }
 	}
 }
