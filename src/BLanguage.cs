@@ -37,8 +37,10 @@ public class BLanguage : MonoBehaviour
     {
         _languageSelected.AddListener(() =>
         {
-            // Every registered button runs this on each selection and recolours itself.
-            GetComponentInChildren<Text>().color = (language == this ? HighlightTextColor : NormalTextColor);
+            // Every registered button runs this on each selection and recolours itself; the
+            // event is shared and outlives a reloaded scene, so a destroyed button skips it.
+            if (this != null)
+                GetComponentInChildren<Text>().color = (language == this ? HighlightTextColor : NormalTextColor);
         });
     }
 
