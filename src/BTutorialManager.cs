@@ -99,6 +99,11 @@ public class BTutorialManager : MonoBehaviour
 		Instance.StartCoroutine( Instance.doCounterAttackTutorial() );
 	}
 
+	public static void PauseForCharacterSwap()
+	{
+		Instance.StartCoroutine( Instance.doCharacterSwapTutorial() );
+	}
+
 	public bool BlockInputIsDown
 	{ get; set; }
 
@@ -273,8 +278,6 @@ public class BTutorialManager : MonoBehaviour
 
 	IEnumerator goThroughTutorial()
 	{
-		BPlayerInput.Instance.EnableBlockButton();
-		BPlayerInput.Instance.EnableAttackButton();
 		BSwipeManager.Instance.enabled = false;
 		BPlayerInput.Instance.SwitchToBattleUI( false );
 		BPlayerInput.Instance.SwitchToSuperUI();
@@ -334,6 +337,9 @@ public class BTutorialManager : MonoBehaviour
 
 		while( !BattleManager.InBattle ) // equiv to loading done;
 			yield return null;
+		// The battle starts with the buttons off; from here the Force flags hold them.
+		BPlayerInput.Instance.EnableBlockButton();
+		BPlayerInput.Instance.EnableAttackButton();
 
 		yield return new WaitForSeconds( 0.5f );
 
@@ -460,6 +466,9 @@ public class BTutorialManager : MonoBehaviour
 	IEnumerator doCharacterSwapTutorial()
 	{
 		pointHand.transform.rotation = Quaternion.identity;
+		// Entered in play, the volcano brings a girl to meet; the swap is shown once she has joined.
+		while( BDialogOverlay.Instance.gameObject.activeSelf )
+			yield return null;
 		yield return StartCoroutine( pointToCharacterSelect() );
 		ShownCharacterSwap = true;
 		SaveLoadManager.Save();

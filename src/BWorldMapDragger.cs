@@ -104,8 +104,12 @@ public class BWorldMapDragger : MonoBehaviour
 		_room.SetCurrent(true);
 		PlayerManager player = PlayerManager.Instance;
 		player.Progress += ObjectiveManager.ProgressPerRoom;
+		EnvironmentManager.EnvironmentType was = EnvironmentManager.CurrentEnvironment;
 		EnvironmentManager.SetEnvironmentBasedOnProgress(player.Progress);
 		checkObjectives(player);
+		// The character swap lesson comes on the first entry into the volcano.
+		if (was != EnvironmentManager.EnvironmentType.Volcano && EnvironmentManager.CurrentEnvironment == EnvironmentManager.EnvironmentType.Volcano && !BTutorialManager.ShownCharacterSwap)
+			BTutorialManager.PauseForCharacterSwap();
 		SaveLoadManager.Save();
 		raiseEnteredNewRoom(_room, _firstTime);
 		if (_room.Enemies.Count > 0)

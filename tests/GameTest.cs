@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using I2.Loc;
 using Spine.Unity;
 using TMPro;
 using UnityEngine;
@@ -52,6 +54,146 @@ public abstract class GameTest : IDisposable
 		GameObject go = new GameObject(_name, typeof(T));
 		go.transform.SetParent(_parent.transform);
 		return go.GetComponent<T>();
+	}
+
+	protected BBruteAgent enemy;
+	protected RoomNode[] rooms = new RoomNode[3];
+	protected Button askYes, superButton, attack, block, swap, next;
+	protected Button[] picks;
+	protected BResultsOverlay results;
+	protected Localize speaker, said, tutorialText;
+
+	protected static T part<T>(Component _owner, string _field = null) where T : Component
+	{
+		GameObject go = new GameObject(_field ?? "part", typeof(RectTransform), typeof(Image));
+		go.transform.SetParent(_owner.transform);
+		T c = go.GetComponent<T>() ?? go.AddComponent<T>();
+		if (_field != null)
+			_owner.Set(_field, c);
+		return c;
+	}
+
+	static T ui<T>(params string[] _buttons) where T : MonoBehaviour
+	{
+		T o = new GameObject(typeof(T).Name, typeof(Canvas)).AddComponent<T>();
+		foreach (string b in _buttons)
+			part<Button>(o, b);
+		return o;
+	}
+
+	static T overlay<T>(params string[] _buttons) where T : BBaseOverlay
+	{
+		T o = ui<T>(_buttons);
+		part<Image>(o, "bg");
+		part<RectTransform>(o, "container");
+		return o;
+	}
+
+	protected static void Girls(params PPG[] _girls)
+	{
+		foreach (PPG g in _girls)
+			PlayerManager.UnlockGirl(g);
+		PlayerManager.SetActiveGirl(_girls[0]);
+	}
+
+	// The game scene; _enemyRoom -1 leaves the rooms empty; _tutorial plays the tutorial.
+	protected void Scene(int _enemyRoom, bool _tutorial = false)
+	{
+		BTutorialManager.InTutorial = _tutorial;
+		Load(delegate
+		{
+			BattleManagers();
+			Add<tk2dCamera>();
+			Add<BSwipeManager>();
+			BWorldMapDragger map = ui<BWorldMapDragger>();
+			for (int i = 0; i < rooms.Length; i++)
+			{
+				rooms[i] = part<RoomNode>(map);
+				rooms[i].transform.position = new Vector3(1000 * i, 0);
+				rooms[i].Set("handle", rooms[i].transform);
+			}
+			map.Set("rooms", rooms.ToList());
+			if (_enemyRoom >= 0)
+			{
+				enemy = _tutorial ? Enemy<BBruteAgent, BTutorialAI>() : Enemy<BBruteAgent, BBruteAI>();
+				enemy.transform.SetParent(rooms[_enemyRoom].transform);
+				rooms[_enemyRoom].Enemies.Add(enemy);
+			}
+			new GameObject("Party").AddComponent<BPlayerNavParty>().Set("girlPrefabs", new[] { PPG.Blossom, PPG.Bubbles, PPG.Buttercup }
+				.Select(g => Host.Prefab(new GameObject(g.ToString())).AddComponent<BPlayerAgent>().Set("girl", g)).ToArray());
+			BPlayerInput input = ui<BPlayerInput>("attackButton", "blockButton", "superButton", "characterSwapButton");
+			Button[] b = input.GetComponentsInChildren<Button>();
+			attack = b[0];
+			block = b[1];
+			superButton = b[2];
+			swap = b[3];
+			part<RectTransform>(input, "staminaBar");
+			BGenericConfirmOverlay ask = overlay<BGenericConfirmOverlay>("confirmButton", "cancelButton");
+			askYes = ask.GetComponentInChildren<Button>();
+			part<Localize>(ask, "header");
+			part<Localize>(ask, "description");
+			part<TextMeshProUGUI>(ask, "confirmText");
+			overlay<BNoInternetOverlay>("closeButton");
+			results = overlay<BResultsOverlay>("continueButton");
+			part<TextMeshProUGUI>(results, "progress");
+			BGirlSelectOverlay select = overlay<BGirlSelectOverlay>("blossom", "bubbles", "buttercup");
+			picks = select.GetComponentsInChildren<Button>();
+			foreach (Button p in picks)
+				select.Set(p.name + "Image", p.image);
+			picks[1].onClick.AddListener(select.OnSelectBubbles);
+			part<Localize>(select, "header");
+			select.Set("characterChoice", (LocalizedString)"Pick").Set("characterFirst", (LocalizedString)"Next");
+			select.Set("closeButton", part<Image>(select).gameObject);
+			part<BOverlayParallax>(select);
+			BDialogOverlay dialog = overlay<BDialogOverlay>("nextButton");
+			next = dialog.GetComponentInChildren<Button>();
+			speaker = part<Localize>(dialog, "speakerName");
+			said = part<Localize>(dialog, "line");
+			tutorial();
+		});
+		Host.Frames(2);
+	}
+
+	// The tutorial's hands, text and glows, and the terms of the lessons the tests run.
+	void tutorial()
+	{
+		BTutorialManager t = Add<BTutorialManager>();
+		part<tk2dSprite>(t, "swipeHand");
+		part<SpriteRenderer>(t, "pressHand");
+		part<SpriteRenderer>(t, "pointHand");
+		tutorialText = part<TextMeshProUGUI>(t, "tutorialText").gameObject.AddComponent<Localize>();
+		foreach (string f in new[] { "tutorialTextBacking", "attackGlow", "blockGlow" })
+			part<Image>(t, f);
+		foreach (string f in new[] { "attack", "attackTakesStamina:attack_stamina", "block", "blockTakesStamina:block_stamina", "perfectBlock:perfect_block", "characterSelect:character_select", "stun" })
+			t.Set(f.Split(':')[0], (LocalizedString)("Tutorial/$" + f.Split(':').Last()));
+		t.Set("dialogue", Enumerable.Range(1, 3).Select(i => (LocalizedString)("Tutorial/$dialogue_" + i)).ToArray());
+	}
+
+	protected static void Swipe()
+	{
+		Host.PointerDown(new Vector2(1500, 500));
+		Host.Frame();
+		Host.PointerUp(new Vector2(500, 500));
+		Host.Run(0.8f);
+	}
+
+	// Taps through a dialogue's lines and waits for it to close.
+	protected void TapThrough(int _lines)
+	{
+		for (int i = 0; i < _lines; i++)
+		{
+			Host.Click(next.gameObject);
+			Host.Frame();
+		}
+		Host.Run(0.4f);
+	}
+
+	protected static GameState State => BattleManager.CurrentGameState;
+
+	protected static void Battle()
+	{
+		BattleManager.StartBattle();
+		Host.Run(1.1f);
 	}
 
 	private static Slider bar(Component _parent)
