@@ -215,7 +215,8 @@ static class Scenes
 		loc(box, "Header", "ResultsOverlay/$header");
 		loc(box, "ProgressLabel", "ResultsOverlay/$progress");
 		results.Set("progress", ui<TextMeshProUGUI>(box, "Progress")).Set("continueButton", labelled(box, "Continue", "ResultsOverlay/$continue"));
-		ui<BDialogOverlay>(canvas, "Dialog");
+		BDialogOverlay dialog = overlay<BDialogOverlay>(canvas, "Dialog", out box);
+		dialog.Set("speakerName", loc(box, "Speaker")).Set("line", loc(box, "Line")).Set("nextButton", button(box, "Next"));
 		upgradeScreen(canvas);
 	}
 

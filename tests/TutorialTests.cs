@@ -37,7 +37,7 @@ public class TutorialTests : GameTest
 		Girls(PPG.Blossom, PPG.Bubbles);
 		Scene(-1);
 		bool done = false;
-		NarrativeDialogueTree.DoDialogBetweenCurrentAnd(PPG.Buttercup, AudioClip.Create("vo", 1, 1, 1, false), () => done = true);
+		NarrativeDialogueTree.DoDialogBetweenCurrentAnd(PPG.Buttercup, new AudioClip { name = "vo", length = 1f }, () => done = true);
 		Host.Run(1.1f);
 		Assert.NotNull(GameObject.Find("vo"));
 		string[] speakers = { "BLOSSOM", "BUTTERCUP", "BLOSSOM", "BLOSSOM" };
