@@ -13,8 +13,6 @@ using UnityEngine.UI;
 
 static class Scenes
 {
-	static readonly PPG[] girls = { PPG.Blossom, PPG.Bubbles, PPG.Buttercup };
-
 	public static void Register()
 	{
 		Host.Scene("Bootup", delegate
@@ -154,7 +152,7 @@ static class Scenes
 		map.Set("rooms", rooms).Set("meetGirlVO", clip("meetGirlVO")).Set("meetBlissVO", clip("meetBlissVO"))
 			.Set("enemyPrefabs", Enumerable.Range(0, 6).Select(k => enemy(kinds[2 * k], kinds[2 * k + 1], null)).Select(e => { Host.Prefab(e.gameObject); return e; }).ToList());
 		ui<BPlayerNavParty>(null, "Party").Set("navigationMusic", clip("navigationMusic")).Set("battleMusic", clip("battleMusic"))
-			.Set("girlPrefabs", girls.Select(g =>
+			.Set("girlPrefabs", PlayerManager.Girls.Select(g =>
 			{
 				BPlayerAgent agent = ui<BPlayerAgent>(null, g.ToString()).Set("girl", g);
 				ui<tk2dSprite>(agent, "Sprite");
@@ -183,7 +181,7 @@ static class Scenes
 			.Set("tutorialText", loc(canvas, "TutorialText").GetComponent<TextMeshProUGUI>())
 			.Set("attackGlow", ui<Image>(attack, "Glow")).Set("blockGlow", ui<Image>(block, "Glow"))
 			.Set("dialogue", new[] { 1, 2, 3 }.Select(i => (LocalizedString)("Tutorial/$dialogue_" + i)).ToArray());
-		foreach (PPG g in girls)
+		foreach (PPG g in PlayerManager.Girls)
 			tutorial.Set(g.ToString().ToLower() + "UghVO", clip(g + "Ugh"));
 		foreach (var (field, term) in new[] { ("attack", "attack"), ("attackTakesStamina", "attack_stamina"), ("block", "block"), ("blockTakesStamina", "block_stamina"),
 			("characterSelect", "character_select"), ("stun", "stun"), ("chargeAttack", "charge_attack"), ("keepHolding", "keep_holding"),
@@ -192,7 +190,7 @@ static class Scenes
 
 		RectTransform box;
 		BGirlSelectOverlay select = overlay<BGirlSelectOverlay>(canvas, "GirlSelect", out box);
-		foreach (PPG g in girls)
+		foreach (PPG g in PlayerManager.Girls)
 		{
 			string n = g.ToString();
 			Button b = button(box, n, (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), select, "OnSelect" + n));
@@ -237,13 +235,13 @@ static class Scenes
 		scroller.Set("content", content);
 		RectTransform section = ui<RectTransform>(content, "Section");
 		GirlUpgradeVOData vo = ScriptableObject.CreateInstance<GirlUpgradeVOData>();
-		foreach (PPG g in girls)
+		foreach (PPG g in PlayerManager.Girls)
 			vo.Set(g.ToString().ToLower() + "Clips", new[] { clip(g + "Upgrade") });
 
 		Button left = button(screen, "Left"), right = button(screen, "Right");
 		BCharacterSelect switcher = ui<BCharacterSelect>(screen, "Switcher");
 		switcher.Set("scroller", scroller).Set("navButtons", new[] { left, right }).Set("updateSection", section.gameObject)
-			.Set("nameTag", loc(switcher, "Name").GetComponent<TextMeshProUGUI>()).Set("ppgImages", girls.Select(g => ui<Image>(switcher, g + "Art")).ToArray())
+			.Set("nameTag", loc(switcher, "Name").GetComponent<TextMeshProUGUI>()).Set("ppgImages", PlayerManager.Girls.Select(g => ui<Image>(switcher, g + "Art")).ToArray())
 			.Set("fmImages", new[] { ui<Image>(switcher, "MonsterArt") }).Set("saImage", ui<Image>(switcher, "SuperArt"));
 		left.onClick.AddListener(switcher.MoveLeft);
 		right.onClick.AddListener(switcher.MoveRight);

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -35,7 +36,7 @@ public static class BGameCenterManager
 	public static void CheckAllAuras()
 	{
 		PlayerManager player = PlayerManager.Instance;
-		if (all(player.BlossomAcquiredStats.UnlockedAuras) && all(player.BubblesAcquiredStats.UnlockedAuras) && all(player.ButtercupAcquiredStats.UnlockedAuras))
+		if (PlayerManager.Girls.All(g => all(player.GetAcquiredStatForGirl(g).UnlockedAuras)))
 			ReportProgress(GameCenterConstants.ACH_ALL_AURAS, 100);
 	}
 
@@ -44,8 +45,7 @@ public static class BGameCenterManager
 	/// </summary>
 	public static void CheckAllFMs()
 	{
-		PlayerManager player = PlayerManager.Instance;
-		if (all(player.UnlockedFighters) && all(player.UnlockedMedics) && all(player.UnlockedCoaches) && all(player.UnlockedGuards) && all(player.UnlockedPatrons))
+		if (PlayerManager.Instance.MonsterSkins.All(all))
 			ReportProgress(GameCenterConstants.ACH_ALL_FMS, 100);
 	}
 }

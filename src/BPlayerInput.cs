@@ -104,9 +104,10 @@ public class BPlayerInput : MonoBehaviour
 	{
 		pressed();
 		SuperAttack? super = PlayerManager.Instance.EquippedSuperAttack;
-		if (!BattleManager.InBattle || !super.HasValue || !PlayerManager.GetSuperAttackHandle(super.Value).IsCharged)
+		RechargableRealTimeTimer timer = super.HasValue ? PlayerManager.GetSuperAttackHandle(super.Value) : null;
+		if (!BattleManager.InBattle || timer == null || !timer.IsCharged)
 			return;
-		PlayerManager.GetSuperAttackHandle(super.Value).Use();
+		timer.Use();
 		SaveLoadManager.Save();
 		BattleManager.PerformSuperAttack(super.Value);
 	}

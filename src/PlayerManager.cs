@@ -12,7 +12,7 @@ public class PlayerManager
 
 	public static PlayerManager Instance { get; private set; }
 
-	private static readonly PPG[] girls = { PPG.Blossom, PPG.Bubbles, PPG.Buttercup };
+	public static readonly PPG[] Girls = { PPG.Blossom, PPG.Bubbles, PPG.Buttercup };
 
 	private readonly List<PPG> unlockedGirls = new List<PPG>();
 	private PPG activeGirl = PPG.None;
@@ -27,6 +27,14 @@ public class PlayerManager
 	public BitArray UnlockedCoaches { get; private set; }
 	public BitArray UnlockedGuards { get; private set; }
 	public BitArray UnlockedPatrons { get; private set; }
+
+	/// <summary>
+	/// The skin bits of every monster type, in FriendlyMonsterType's order.
+	/// </summary>
+	public BitArray[] MonsterSkins
+	{
+		get { return new[] { UnlockedFighters, UnlockedMedics, UnlockedCoaches, UnlockedGuards, UnlockedPatrons }; }
+	}
 
 	/// <summary>
 	/// Null, with the skin index -1, while no friendly monster is equipped.
@@ -55,7 +63,7 @@ public class PlayerManager
 	public PlayerManager()
 	{
 		Instance = this;
-		foreach (PPG girl in girls)
+		foreach (PPG girl in Girls)
 		{
 			health[girl] = GetMaxHealth(girl);
 			acquiredStats[girl] = new AcquiredStats();
@@ -131,7 +139,7 @@ public class PlayerManager
 
 	public static void HealAllGirls()
 	{
-		foreach (PPG girl in girls)
+		foreach (PPG girl in Girls)
 			SetGirlHealth(girl, GetMaxHealth(girl));
 	}
 
@@ -168,7 +176,7 @@ public class PlayerManager
 		if (_girl == PPG.None || IsGirlUnlocked(_girl))
 			return;
 		Instance.unlockedGirls.Add(_girl);
-		if (Instance.unlockedGirls.Count == girls.Length)
+		if (Instance.unlockedGirls.Count == Girls.Length)
 			Instance.unlockSuperAttack(SuperAttack.TornadoTrio);
 	}
 

@@ -12,8 +12,6 @@ public static class SaveLoadManager
 {
 	public const string FileName = "save.json";
 
-	private static readonly PPG[] girls = { PPG.Blossom, PPG.Bubbles, PPG.Buttercup };
-
 	[Serializable]
 	private class SaveData
 	{
@@ -63,12 +61,12 @@ public static class SaveLoadManager
 		SaveData data = new SaveData
 		{
 			ActiveGirl = PlayerManager.GetActiveGirl(),
-			UnlockedGirls = girls.Where(PlayerManager.IsGirlUnlocked).ToArray(),
-			Health = girls.Select(PlayerManager.GetGirlHealth).ToArray(),
-			Abilities = girls.Select(g => Enum.GetValues(typeof(AbiltyType)).Cast<AbiltyType>().Select(a => player.GetAcquiredStatForGirl(g)[a]).ToArray()).ToArray(),
-			Auras = girls.Select(g => bits(player.GetAcquiredStatForGirl(g).UnlockedAuras)).ToArray(),
-			EquippedAuras = girls.Select(g => player.GetAcquiredStatForGirl(g).EquippedAuraIndex).ToArray(),
-			MonsterSkins = new[] { player.UnlockedFighters, player.UnlockedMedics, player.UnlockedCoaches, player.UnlockedGuards, player.UnlockedPatrons }.Select(bits).ToArray(),
+			UnlockedGirls = PlayerManager.Girls.Where(PlayerManager.IsGirlUnlocked).ToArray(),
+			Health = PlayerManager.Girls.Select(PlayerManager.GetGirlHealth).ToArray(),
+			Abilities = PlayerManager.Girls.Select(g => Enum.GetValues(typeof(AbiltyType)).Cast<AbiltyType>().Select(a => player.GetAcquiredStatForGirl(g)[a]).ToArray()).ToArray(),
+			Auras = PlayerManager.Girls.Select(g => bits(player.GetAcquiredStatForGirl(g).UnlockedAuras)).ToArray(),
+			EquippedAuras = PlayerManager.Girls.Select(g => player.GetAcquiredStatForGirl(g).EquippedAuraIndex).ToArray(),
+			MonsterSkins = player.MonsterSkins.Select(bits).ToArray(),
 			CurrentMonster = player.CurrentFriendlyMonster.HasValue ? (int)player.CurrentFriendlyMonster.Value : -1,
 			CurrentMonsterSkin = player.CurrentFriendlyMonsterSkinIndex,
 			Balances = Enum.GetValues(typeof(CurrencyType)).Cast<CurrencyType>().Select(player.GetBalance).ToArray(),
@@ -118,10 +116,10 @@ public static class SaveLoadManager
 		foreach (PPG girl in data.UnlockedGirls)
 			PlayerManager.UnlockGirl(girl);
 		PlayerManager.SetActiveGirl(data.ActiveGirl);
-		for (int i = 0; i < girls.Length; i++)
+		for (int i = 0; i < PlayerManager.Girls.Length; i++)
 		{
-			PlayerManager.SetGirlHealth(girls[i], data.Health[i]);
-			AcquiredStats stats = player.GetAcquiredStatForGirl(girls[i]);
+			PlayerManager.SetGirlHealth(PlayerManager.Girls[i], data.Health[i]);
+			AcquiredStats stats = player.GetAcquiredStatForGirl(PlayerManager.Girls[i]);
 			for (int a = 0; a < data.Abilities[i].Length; a++)
 			{
 				if (data.Abilities[i][a])
@@ -131,7 +129,7 @@ public static class SaveLoadManager
 				stats.UnlockedAuras.Set(a, data.Auras[i][a]);
 			stats.EquippedAuraIndex = data.EquippedAuras[i];
 		}
-		System.Collections.BitArray[] skins = { player.UnlockedFighters, player.UnlockedMedics, player.UnlockedCoaches, player.UnlockedGuards, player.UnlockedPatrons };
+		System.Collections.BitArray[] skins = player.MonsterSkins;
 		for (int m = 0; m < skins.Length; m++)
 		{
 			for (int s = 0; s < skins[m].Length; s++)

@@ -137,7 +137,7 @@ public class UpgradeTests : GameTest
 	[Fact]
 	public void SkinBoughtEquippedAndUnequipped()
 	{
-		foreach (var bits in new[] { p.UnlockedFighters, p.UnlockedMedics, p.UnlockedCoaches, p.UnlockedGuards, p.UnlockedPatrons })
+		foreach (var bits in p.MonsterSkins)
 			bits.SetAll(true);
 		p.UnlockedMedics[1] = false;
 		p.AddCurrency(CurrencyType.Shard, 250);
