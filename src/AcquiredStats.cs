@@ -28,17 +28,12 @@ public class AcquiredStats
 		get { return abilities.Get((int)_ability); }
 	}
 
+	/// <summary>
+	/// Auras power the charge attack, so they are of use once the girl has the Charge Attack.
+	/// </summary>
 	public bool AuraUnlocked
 	{
-		get
-		{
-			foreach (bool unlocked in UnlockedAuras)
-			{
-				if (unlocked)
-					return true;
-			}
-			return false;
-		}
+		get { return this[AbiltyType.ChargeAttack]; }
 	}
 
 	public void UnlockAbility(AbiltyType _ability)

@@ -1,7 +1,8 @@
 /// <summary>
-/// The tutorial enemy's AI: the tutorial holds it with PauseAI and drives the enemy itself.
+/// The tutorial enemy's AI: the brute's, which the tutorial holds with PauseAI while it drives the
+/// enemy itself.
 /// </summary>
-public class BTutorialAI : BEnemyAI<BBruteAgent>
+public class BTutorialAI : BBruteAI
 {
 	// The block lesson freezes 0.5 s after it starts the attack and checks for damage half a
 	// second after the block, so the hit falls in between; the perfect block lesson freezes at

@@ -128,7 +128,8 @@ public class CombatTests : GameTest
 	public void SetAIPauseHoldsTheAIOfEachKind()
 	{
 		Assert.True(paused<BBruteAgent, BBruteAI>() && paused<BBigBruteAgent, BBigBruteAI>() && paused<BFlowerAgent, BFlowerAI>()
-			&& paused<BBigFlowerAgent, BBigFlowerAI>() && paused<BFlyerAgent, BFlyerAI>() && paused<BBigFlyerAgent, BBigFlyerAI>());
+			&& paused<BBigFlowerAgent, BBigFlowerAI>() && paused<BFlyerAgent, BFlyerAI>() && paused<BBigFlyerAgent, BBigFlyerAI>()
+			&& paused<BBruteAgent, BTutorialAI>());
 	}
 
 	[Fact]

@@ -164,7 +164,7 @@ public abstract class GameTest : IDisposable
 		tutorialText = part<TextMeshProUGUI>(t, "tutorialText").gameObject.AddComponent<Localize>();
 		foreach (string f in new[] { "tutorialTextBacking", "attackGlow", "blockGlow" })
 			part<Image>(t, f);
-		foreach (string f in new[] { "attack", "attackTakesStamina:attack_stamina", "block", "blockTakesStamina:block_stamina", "perfectBlock:perfect_block", "characterSelect:character_select", "stun" })
+		foreach (string f in new[] { "attack", "attackTakesStamina:attack_stamina", "block", "blockTakesStamina:block_stamina", "perfectBlock:perfect_block", "characterSelect:character_select", "stun", "chargeAttack:charge_attack", "keepHolding:keep_holding" })
 			t.Set(f.Split(':')[0], (LocalizedString)("Tutorial/$" + f.Split(':').Last()));
 		t.Set("dialogue", Enumerable.Range(1, 3).Select(i => (LocalizedString)("Tutorial/$dialogue_" + i)).ToArray());
 	}

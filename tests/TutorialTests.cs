@@ -121,6 +121,24 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
+	public void TheChargeAttackLessonHoldsTheEnemyUntilAChargedSwingThenGivesBackBlockAndTheAI()
+	{
+		Girls(PPG.Blossom);
+		PlayerManager.Instance.BlossomAcquiredStats.UnlockAbility(AbiltyType.ChargeAttack);
+		Scene(0);
+		Battle();
+		Assert.Equal("Tutorial/$charge_attack", tutorialText.Term);
+		Assert.True(enemy.GetComponent<BBruteAI>().PauseAI && BTutorialManager.Instance.ForceDisableBlock);
+		Host.Press(attack.gameObject);
+		frozen("keep_holding");
+		Host.Run(2.1f);
+		Host.Release(attack.gameObject);
+		Host.Run(1f);
+		Assert.True(enemy.Health < enemy.MaxHealth);
+		Assert.False(enemy.GetComponent<BBruteAI>().PauseAI || BTutorialManager.Instance.ForceDisableBlock);
+	}
+
+	[Fact]
 	public void EnteringTheVolcanoPointsAtTheSwapButtonAfterTheMeetingUntilTheGirlSelectOpens()
 	{
 		Girls(PPG.Blossom);
