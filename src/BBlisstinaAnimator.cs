@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Bliss's entrance for her super: she flies down from above the screen to where the prefab
-/// places her, then holds before her strike lands.
+/// places her, then holds until her strike lands: the enemy shows the hit, and the super's end
+/// deals its damage.
 /// </summary>
 public class BBlisstinaAnimator : MonoBehaviour
 {
@@ -20,5 +21,6 @@ public class BBlisstinaAnimator : MonoBehaviour
 		transform.position = end + Vector3.up * Screen.height;
 		transform.DOMove(end, flyInTime);
 		yield return new WaitForSeconds(flyInTime + holdTime);
+		BattleManager.EnemyPartyLead.DoFakeTakeHitForSuper();
 	}
 }

@@ -156,9 +156,14 @@ public class BPlayerInput : MonoBehaviour
 		showBattleButtons(false, true);
 	}
 
+	/// <summary>
+	/// Brings the battle buttons back only while a fight is on; a super that ended the fight
+	/// leaves the map's buttons.
+	/// </summary>
 	public void SwitchFromSuperUI()
 	{
-		showBattleButtons(true, true);
+		if (BattleManager.InBattle || BattleManager.CurrentGameState == GameState.PreBattle)
+			showBattleButtons(true, true);
 	}
 
 	private void showBattleButtons(bool _show, bool _animate)

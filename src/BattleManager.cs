@@ -26,6 +26,8 @@ public static class BattleManager
     public const int RoundsTillReviveOpportunity = 3;
     public const int RoundsTillFirstReviveOpportunity = 2;
     private static bool hasSeenReviveThisRound;
+    // The enemy's AI that a super turns off; it is turned on again when the super ends.
+    private static MonoBehaviour superPausedAI;
 
     /// <summary>
     /// Setting this raises HandleStateSwitch with the new value, and only while lockState is false.
@@ -332,6 +334,7 @@ public static class BattleManager
             enemyAI = enemyLead.GetComponent<BEnemyAI<BBigFlyerAgent>>();
         }
         enemyAI.enabled = false;
+        superPausedAI = enemyAI;
         BCoroutine.Instance.StartCoroutine(_attack == SuperAttack.NormalSuper ? performNormalSuper() : performBlissSuper());
     }
 
@@ -349,6 +352,8 @@ public static class BattleManager
         Resources.UnloadUnusedAssets();
         PlayerPartyLead.gameObject.SetActive(value: true);
         BPlayerInput.Instance.SwitchFromSuperUI();
+        // An enemy that lives through the super fights on; a beaten one's AI does nothing.
+        superPausedAI.enabled = true;
         if (PlayerManager.IsSuperAttackEquipped(SuperAttack.BlissBlitz))
         {
             if (!BGameCenterManager.HasUsedBlissOnce)

@@ -85,12 +85,16 @@ public class BattleFlowTests : GameTest
 	}
 
 	[Fact]
-	public void TheChargedTornadoHitsFor100AndRecharges()
+	public void TheChargedTornadoHitsFor100AndRechargesAndAnEnemyThatLivesFightsOn()
 	{
 		Girls(PPG.Blossom, PPG.Bubbles, PPG.Buttercup);
 		Host.Resource("Prefabs/Characters/Players/TornadoSuperMove", () => Host.Prefab(new GameObject("Tornado")));
 		Scene(0);
+		// A strengthened enemy: 30 health at 3.5 times lives through the 100.
+		for (int i = 0; i < 50; i++)
+			BDifficultyManager.Instance.IncrementDifficulty();
 		Battle();
+		enemy.UpdateHealthAndUpdateUI(float.MaxValue);
 		BPlayerAgent lead = BattleManager.PlayerPartyLead;
 		Host.Click(superButton.gameObject);
 		Assert.Equal(GameState.SuperAttack, State);
@@ -100,7 +104,30 @@ public class BattleFlowTests : GameTest
 			Host.Frame();
 		Assert.Equal(100f, ((AttackPacket)typeof(BAgent).GetField("takeDamagePacket", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(enemy)).Damage);
 		Host.Frame();
-		Assert.True(lead.gameObject.activeSelf);
+		Assert.True(lead.gameObject.activeSelf && attack.gameObject.activeSelf);
+		Host.Run(3f);
+		Assert.False(enemy.IsDead);
+		Assert.True(lead.Health < lead.MaxHealth);
+	}
+
+	[Fact]
+	public void BlissStrikesAndTheFightSheEndsLeavesOnlyTheMapsButtons()
+	{
+		Girls(PPG.Blossom);
+		PlayerManager.Instance.MeetBliss();
+		Host.Resource("Prefabs/Characters/Players/Blisstina", () => Host.Prefab(new GameObject("Bliss", typeof(BBlisstinaAnimator))));
+		Scene(0);
+		Battle();
+		Host.Click(superButton.gameObject);
+		while (!BattleManager.InBattle)
+			Host.Frame();
+		// Her strike shows the hit before the super's end deals the damage.
+		Assert.NotNull(GameObject.Find("hit(Clone)"));
+		Assert.Equal(enemy.MaxHealth, enemy.Health);
+		Host.Run(4f);
+		Assert.Equal(GameState.Navigation, State);
+		Assert.False(attack.gameObject.activeSelf || block.gameObject.activeSelf || superButton.gameObject.activeSelf);
+		Assert.True(swap.gameObject.activeSelf);
 	}
 
 	[Fact]
