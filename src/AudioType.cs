@@ -1,5 +1,4 @@
 public enum AudioType
 {
-	Sfx,
-	Music
+	Sfx
 }

@@ -3,11 +3,8 @@
 /// </summary>
 public class AuraAttackPacket : AttackPacket
 {
-	public int AuraIndex { get; private set; }
-
-	public AuraAttackPacket(BAgent _source, float _attackStat, float _attackPower, int _auraIndex)
+	public AuraAttackPacket(BAgent _source, float _attackStat, float _attackPower)
 		: base(_source, _attackStat, _attackPower, false)
 	{
-		AuraIndex = _auraIndex;
 	}
 }

@@ -27,8 +27,6 @@ public class BAudioManager : MonoBehaviour
 	public AudioClip MenuInSound { get { return menuInSound; } }
 	public AudioClip MenuOutSound { get { return menuOutSound; } }
 
-	public AudioClip CurrentMusic { get { return music.clip; } }
-
 	private void Awake()
 	{
 		Instance = this;

@@ -135,7 +135,7 @@ public class BPlayerAgent : BAgent
 			safePlayAudio(effectsData.AttackSounds);
 			int aura = acquired.EquippedAuraIndex;
 			BattleManager.AttackOpponent(!IsCurrentlyCharging ? new AttackPacket(this, rawAttackStat, attack1Power, BattleManager.GetOpponent(this).IsStunned)
-				: aura >= 0 ? new AuraAttackPacket(this, rawAttackStat, attack2Power, aura)
+				: aura >= 0 ? new AuraAttackPacket(this, rawAttackStat, attack2Power)
 				: new AttackPacket(this, rawAttackStat, attack2Power, false));
 			IsCurrentlyCharging = false;
 			for (float timer = 0f; timer < DesignValues.Combat.SwingTime && !hit; timer += Time.deltaTime)

@@ -71,8 +71,6 @@ public static class DesignValues
 		public static AgentStats Stats = new AgentStats { Health = 2f, Stamina = 3f, Attack = 2f, Shield = 0f };
 		public static EnemyHiddenStats HiddenStats = new EnemyHiddenStats { AttackCooldownTime = 1f, BlockCooldownTime = 2f, StaminaForAttack = 8f, TelegraphTime = new RandomRangedValue(0.8f, 1.2f) };
 		public static Dictionary<AgentActions, float> Weights = new Dictionary<AgentActions, float> { { AgentActions.Attack, 0.5f }, { AgentActions.Block, 0.1f }, { AgentActions.DoNothing, 0.4f } };
-		// The straight wind shot's travel time.
-		public static RandomRangedValue ShotTravelTime = new RandomRangedValue(1f, 1.5f);
 	}
 
 	public static class BigFlyer

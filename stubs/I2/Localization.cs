@@ -46,15 +46,6 @@ namespace I2.Loc
 			current = 0;
 		}
 
-		public static string CurrentLanguage
-		{
-			get
-			{
-				load();
-				return languages[current].name;
-			}
-		}
-
 		/// <summary>Takes only a language that the term table has.</summary>
 		public static string CurrentLanguageCode
 		{
@@ -131,16 +122,6 @@ namespace I2.Loc
 		public static implicit operator LocalizedString(string _term)
 		{
 			return new LocalizedString { mTerm = _term };
-		}
-
-		public static implicit operator string(LocalizedString _s)
-		{
-			return _s == null ? null : LocalizationManager.GetTranslation(_s.mTerm);
-		}
-
-		public override string ToString()
-		{
-			return this;
 		}
 	}
 }

@@ -12,11 +12,9 @@ namespace UnityEngine
 		public Vector2(float _x, float _y) { x = _x; y = _y; }
 
 		public static Vector2 one => new Vector2(1f, 1f);
-		public static Vector2 operator -(Vector2 _a, Vector2 _b) => new Vector2(_a.x - _b.x, _a.y - _b.y);
 		public static Vector2 operator *(float _d, Vector2 _a) => new Vector2(_a.x * _d, _a.y * _d);
 		public static implicit operator Vector3(Vector2 _v) => new Vector3(_v.x, _v.y, 0f);
 		public static implicit operator Vector2(Vector3 _v) => new Vector2(_v.x, _v.y);
-		public override string ToString() => string.Format("({0:0.##}, {1:0.##})", x, y);
 	}
 
 	[Serializable]
@@ -45,11 +43,6 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 _a, float _d) => new Vector3(_a.x * _d, _a.y * _d, _a.z * _d);
 		public static Vector3 operator *(float _d, Vector3 _a) => _a * _d;
 		public static Vector3 operator /(Vector3 _a, float _d) => new Vector3(_a.x / _d, _a.y / _d, _a.z / _d);
-		public static bool operator ==(Vector3 _a, Vector3 _b) => (_a - _b).magnitude < 1e-5f;
-		public static bool operator !=(Vector3 _a, Vector3 _b) => !(_a == _b);
-		public override bool Equals(object _other) => _other is Vector3 v && this == v;
-		public override int GetHashCode() => x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2;
-		public override string ToString() => string.Format("({0:0.##}, {1:0.##}, {2:0.##})", x, y, z);
 	}
 
 	/// <summary>
@@ -87,7 +80,6 @@ namespace UnityEngine
 		public static bool operator !=(Color _x, Color _y) => !(_x == _y);
 		public override bool Equals(object _other) => _other is Color c && this == c;
 		public override int GetHashCode() => r.GetHashCode() ^ g.GetHashCode() ^ b.GetHashCode() ^ a.GetHashCode();
-		public override string ToString() => string.Format("RGBA({0:0.###}, {1:0.###}, {2:0.###}, {3:0.###})", r, g, b, a);
 	}
 
 	[Serializable]
@@ -103,10 +95,8 @@ namespace UnityEngine
 	[Serializable]
 	public struct Rect
 	{
-		public Rect(float _x, float _y, float _width, float _height) { x = _x; y = _y; width = _width; height = _height; }
+		public Rect(float _x, float _y, float _width, float _height) { width = _width; height = _height; }
 
-		public float x { get; set; }
-		public float y { get; set; }
 		public float width { get; set; }
 		public float height { get; set; }
 	}

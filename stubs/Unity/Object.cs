@@ -19,10 +19,8 @@ namespace UnityEngine
 		// As in the engine, a destroyed object compares equal to null.
 		public static bool operator ==(Object _a, Object _b) => isNull(_a) || isNull(_b) ? isNull(_a) && isNull(_b) : ReferenceEquals(_a, _b);
 		public static bool operator !=(Object _a, Object _b) => !(_a == _b);
-		public static implicit operator bool(Object _o) => !isNull(_o);
 		public override bool Equals(object _other) => _other is Object o ? this == o : _other == null && destroyed;
 		public override int GetHashCode() => base.GetHashCode();
-		public override string ToString() => name;
 
 		public static void Destroy(Object _obj, float _t = 0f)
 		{
@@ -66,7 +64,6 @@ namespace UnityEngine
 				AddComponent(t);
 		}
 
-		public GameObject gameObject => this;
 		public bool activeSelf => activeSelf_;
 		public bool activeInHierarchy => activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -123,13 +120,12 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
-		public override string name { get => gameObject.name; set => gameObject.name = value; }
+		public override string name => gameObject.name;
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T GetComponentInChildren<T>(bool _includeInactive = false) => gameObject.GetComponentInChildren<T>(_includeInactive);
 		public T[] GetComponentsInChildren<T>(bool _includeInactive = false) => gameObject.GetComponentsInChildren<T>(_includeInactive);
 		public void BroadcastMessage(string _methodName, object _parameter = null) => gameObject.BroadcastMessage(_methodName, _parameter);
-		public override string ToString() => gameObject.name + " (" + GetType().Name + ")";
 	}
 
 	public class Behaviour : Component

@@ -14,7 +14,7 @@ namespace UnityEngine
 		public Vector3 localPosition { get; set; }
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
-		public Transform parent { get => parent_; set => SetParent(value); }
+		public Transform parent => parent_;
 		public Transform root => parent_ == null ? this : parent_.root;
 		public int childCount => children.Count;
 		public Quaternion rotation { get => localRotation; set => localRotation = value; }

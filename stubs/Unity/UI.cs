@@ -20,7 +20,6 @@ namespace UnityEngine.Events
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction _call) => listeners.Add(_call);
-		public void RemoveAllListeners() => listeners.Clear();
 		public void Invoke() => Array.ForEach(listeners.ToArray(), call => call());
 	}
 
@@ -63,7 +62,7 @@ namespace UnityEngine.EventSystems
 	public enum EventTriggerType { PointerDown = 2, PointerUp = 3, PointerClick = 4 }
 
 	/// <summary>Hands the pointer events on its object to the callbacks set for them.</summary>
-	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
+	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 	{
 		[Serializable]
 		public class TriggerEvent : UnityEvent<BaseEventData>
@@ -83,7 +82,6 @@ namespace UnityEngine.EventSystems
 
 		public void OnPointerDown(PointerEventData _eventData) => execute(EventTriggerType.PointerDown, _eventData);
 		public void OnPointerUp(PointerEventData _eventData) => execute(EventTriggerType.PointerUp, _eventData);
-		public void OnPointerClick(PointerEventData _eventData) => execute(EventTriggerType.PointerClick, _eventData);
 	}
 }
 
@@ -159,8 +157,6 @@ namespace UnityEngine.UI
 		[SerializeField]
 		private float m_MinValue, m_MaxValue = 1f, m_Value;
 
-		public float minValue { get => m_MinValue; set => m_MinValue = value; }
-		public float maxValue { get => m_MaxValue; set => m_MaxValue = value; }
 		public float value { get => m_Value; set => m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); }
 	}
 

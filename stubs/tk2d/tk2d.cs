@@ -33,8 +33,6 @@ public class tk2dCamera : MonoBehaviour
 
 	public int nativeResolutionWidth = 1920;
 
-	public int nativeResolutionHeight = 1080;
-
 	void Awake()
 	{
 		Instance = this;
