@@ -215,21 +215,21 @@ static class Scenes
 		results.Set("progress", ui<TextMeshProUGUI>(box, "Progress")).Set("continueButton", labelled(box, "Continue", "ResultsOverlay/$continue"));
 		BDialogOverlay dialog = overlay<BDialogOverlay>(canvas, "Dialog", out box);
 		dialog.Set("speakerName", loc(box, "Speaker")).Set("line", loc(box, "Line")).Set("nextButton", button(box, "Next"));
-		upgradeScreen(canvas);
+		upgradeScreen(canvas, input);
 	}
 
-	static void upgradeScreen(Transform _canvas)
+	// The upgrade screen is a prefab, its buttons wired as the prefab file holds them, that the
+	// upgrade button makes anew each time.
+	static void upgradeScreen(Transform _canvas, BPlayerInput _input)
 	{
-		BUpgradeOverlay screen = ui<BUpgradeOverlay>(_canvas, "UpgradeScreen");
-		screen.gameObject.SetActive(false);
-		button(_canvas, "Upgrades", () => screen.gameObject.SetActive(true));
-		button(screen, "Close", () => screen.gameObject.SetActive(false));
+		BUpgradeOverlay screen = ui<BUpgradeOverlay>(null, "UpgradeScreen");
+		Host.Prefab(screen.gameObject).AddComponent<Canvas>();
+		_input.Set("upgradeScreen", screen);
+		button(_canvas, "Upgrades", _input.OpenUpgradeScreen);
+		button(screen, "Close").onClick.Listen(screen.Close);
 		string[] tabs = { "Heroes", "Monsters", "Supers" };
 		for (int i = 0; i < tabs.Length; i++)
-		{
-			int tab = i + 1;
-			button(screen, tabs[i], () => screen.SelectTab(tab));
-		}
+			button(screen, tabs[i]).onClick.Listen(screen.SelectTab, i + 1);
 		BUpgradeScrollRect scroller = ui<BUpgradeScrollRect>(screen, "Scroller");
 		RectTransform content = ui<RectTransform>(scroller, "Content");
 		scroller.Set("content", content);
@@ -243,8 +243,8 @@ static class Scenes
 		switcher.Set("scroller", scroller).Set("navButtons", new[] { left, right }).Set("updateSection", section.gameObject)
 			.Set("nameTag", loc(switcher, "Name").GetComponent<TextMeshProUGUI>()).Set("ppgImages", PlayerManager.Girls.Select(g => ui<Image>(switcher, g + "Art")).ToArray())
 			.Set("fmImages", new[] { ui<Image>(switcher, "MonsterArt") }).Set("saImage", ui<Image>(switcher, "SuperArt"));
-		left.onClick.AddListener(switcher.MoveLeft);
-		right.onClick.AddListener(switcher.MoveRight);
+		left.onClick.Listen(switcher.MoveLeft);
+		right.onClick.Listen(switcher.MoveRight);
 
 		string[] abilities = { "Combo", "Charge", "Counter" };
 		for (int i = 0; i < abilities.Length; i++)
@@ -253,7 +253,7 @@ static class Scenes
 			BAbilityUpgrade u = b.gameObject.AddComponent<BAbilityUpgrade>().Set("ability", (AbiltyType)i).Set("girlVOData", vo);
 			foreach (var (field, term) in new[] { ("LongerCombo", "longer_combo"), ("ChargeAttack", "charge_attack"), ("Counterattack", "counterattack") })
 				u.Set("header" + field, (LocalizedString)("Upgrade/$header_" + term)).Set("description" + field, (LocalizedString)("Upgrade/$description_" + term));
-			b.onClick.AddListener(u.UnlockAbility);
+			b.onClick.Listen(u.UnlockAbility);
 		}
 		BAuraUpgrade auras = ui<BAuraUpgrade>(section, "Auras");
 		auras.Set("scroller", scroller).Set("equippedPfx", ui<RectTransform>(section, "AuraEquipped").gameObject).Set("auraSprites", art(PlayerEquipsManager.Auras.Values))

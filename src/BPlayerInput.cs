@@ -29,6 +29,9 @@ public class BPlayerInput : MonoBehaviour
 	[SerializeField]
 	private Transform staminaBar;
 
+	[SerializeField]
+	private BUpgradeOverlay upgradeScreen;
+
 	private static BTutorialManager tutorial { get { return BTutorialManager.Instance; } }
 
 	private void Awake()
@@ -117,6 +120,16 @@ public class BPlayerInput : MonoBehaviour
 		pressed();
 		if (BattleManager.CurrentGameState == GameState.Navigation)
 			BGirlSelectOverlay.SpawnGirlSelect(false, false);
+	}
+
+	/// <summary>
+	/// The upgrade button's call. The screen is made anew from its prefab each time, so its hero
+	/// switcher starts from the lead of this opening; like the swap, it opens only on the map.
+	/// </summary>
+	public void OpenUpgradeScreen()
+	{
+		if (BattleManager.CurrentGameState == GameState.Navigation)
+			Instantiate(upgradeScreen);
 	}
 
 	public void EnableAttackButton()

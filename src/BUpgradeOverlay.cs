@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The upgrade screen and its tabs; a button of the game scene opens it by setting it active.
+/// The upgrade screen and its tabs; BPlayerInput makes it from its prefab each time it opens.
 /// </summary>
 public class BUpgradeOverlay : BBaseUI
 {
@@ -24,6 +24,14 @@ public class BUpgradeOverlay : BBaseUI
 	public void SelectTab(int _tab)
 	{
 		BroadcastMessage("OnTabChanged", (UpgradeTab)_tab);
+	}
+
+	/// <summary>
+	/// The close button's call: the screen goes, and the next opening makes a new one.
+	/// </summary>
+	public void Close()
+	{
+		Destroy(gameObject);
 	}
 
 	/// <summary>

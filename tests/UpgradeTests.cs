@@ -8,7 +8,7 @@ using Xunit;
 public class UpgradeTests : GameTest
 {
 	private static readonly Color grey = new Color(0.5f, 0.5f, 0.5f);
-	private Button right, confirm, ability;
+	private Button close, right, confirm, ability;
 	private Localize nameTag, message;
 	private Button[] auras;
 	private GameObject pfx;
@@ -16,63 +16,78 @@ public class UpgradeTests : GameTest
 	private PlayerManager p => PlayerManager.Instance;
 	private int shards => p.GetBalance(CurrencyType.Shard);
 
-	private static T ui<T>(Transform _parent) where T : Component
+	private static T ui<T>(Transform _parent, string _name = "ui") where T : Component
 	{
-		GameObject go = new GameObject("ui", typeof(RectTransform));
+		GameObject go = new GameObject(_name, typeof(RectTransform));
 		go.transform.SetParent(_parent, false);
 		return go.AddComponent<T>();
 	}
 
-	private static Localize loc(Transform _parent) => ui<TextMeshProUGUI>(_parent).gameObject.AddComponent<Localize>();
+	private static Localize loc(Transform _parent, string _name = "ui") => ui<TextMeshProUGUI>(_parent, _name).gameObject.AddComponent<Localize>();
 
-	private static Button button(Transform _parent)
+	private static Button button(Transform _parent, string _name = "ui")
 	{
-		Button b = ui<Image>(_parent).gameObject.AddComponent<Button>();
+		Button b = ui<Image>(_parent, _name).gameObject.AddComponent<Button>();
 		ui<Image>(b.transform);
 		return b;
 	}
 
-	// The screen as the game scene holds it, opened on the heroes tab.
+	// The screen's prefab, its buttons wired as the prefab file holds them.
+	private static BUpgradeOverlay prefab()
+	{
+		var vo = ScriptableObject.CreateInstance<GirlUpgradeVOData>();
+		var art = PlayerEquipsManager.Auras.Values.SelectMany(a => a).Concat(PlayerEquipsManager.FriendlyMonsters.Values.SelectMany(a => a)).Select(a => new Sprite { name = a.Id }).ToArray();
+		Transform o = Host.Prefab(new GameObject("UpgradeScreen", typeof(RectTransform))).transform;
+		BUpgradeOverlay screen = o.gameObject.AddComponent<BUpgradeOverlay>();
+		button(o, "close").onClick.Listen(screen.Close);
+		var scroller = ui<BUpgradeScrollRect>(o).Set("content", ui<RectTransform>(o));
+		Transform section = ui<RectTransform>(o);
+		Button right = button(o, "right");
+		var select = ui<BCharacterSelect>(o).Set("scroller", scroller).Set("navButtons", new[] { right })
+			.Set("updateSection", section.gameObject).Set("nameTag", loc(o, "nameTag").GetComponent<TextMeshProUGUI>())
+			.Set("ppgImages", new[] { ui<Image>(o), ui<Image>(o), ui<Image>(o) }).Set("fmImages", new[] { ui<Image>(o) }).Set("saImage", ui<Image>(o));
+		right.onClick.Listen(select.MoveRight);
+		Button ability = button(section, "ability");
+		ability.onClick.Listen(ability.gameObject.AddComponent<BAbilityUpgrade>().Set("girlVOData", vo)
+			.Set("headerLongerCombo", (LocalizedString)"Upgrade/$header_longer_combo").Set("descriptionLongerCombo", (LocalizedString)"Upgrade/$description_longer_combo").UnlockAbility);
+		GameObject pfx = ui<RectTransform>(o, "pfx").gameObject;
+		ui<BAuraUpgrade>(section).Set("scroller", scroller).Set("equippedPfx", pfx).Set("selectable", new[] { button(section, "aura"), button(section, "aura") })
+			.Set("auraSprites", art).Set("cost", ui<TextMeshProUGUI>(o)).Set("girlVOData", vo).Set("requiresChargeAttack", (LocalizedString)"Upgrade/$requires_charge_attack");
+		button(ui<BFriendlyMonsterPurchase>(o, "skins").Set("equippedPfx", pfx).Set("costText", ui<TextMeshProUGUI>(o)).Set("fmSprites", art).transform);
+		Transform d = ui<BUpgradeConfirm>(o).transform;
+		Button confirm = button(d, "confirm");
+		d.GetComponent<BUpgradeConfirm>().Set("itemName", loc(d)).Set("description", loc(d)).Set("image", ui<Image>(d)).Set("price", ui<TextMeshProUGUI>(d))
+			.Set("currencyImage", ui<Image>(d)).Set("currencySprites", new Sprite[3]).Set("message", loc(d, "message")).Set("confirm", confirm)
+			.Set("confirmLabel", loc(confirm.transform)).Set("close", button(d));
+		return screen;
+	}
+
+	// Taps the upgrade button, as the game scene wires it, and finds the parts of the screen it made.
+	private void open()
+	{
+		BPlayerInput.Instance.OpenUpgradeScreen();
+		Host.Run(1f);
+		Transform s = Object.FindObjectOfType<BUpgradeOverlay>().transform;
+		T named<T>(string _name) where T : Component => s.GetComponentsInChildren<T>(true).First(c => c.name == _name);
+		close = named<Button>("close");
+		right = named<Button>("right");
+		confirm = named<Button>("confirm");
+		ability = named<Button>("ability");
+		nameTag = named<Localize>("nameTag");
+		message = named<Localize>("message");
+		auras = s.GetComponentsInChildren<Button>(true).Where(b => b.name == "aura").ToArray();
+		pfx = named<Transform>("pfx").gameObject;
+		skins = named<Transform>("skins");
+	}
+
+	// The game scene on the map with the girl as the lead, and the screen opened there.
 	private void open(PPG _girl)
 	{
 		PlayerManager.UnlockGirl(_girl);
 		PlayerManager.SetActiveGirl(_girl);
-		var vo = ScriptableObject.CreateInstance<GirlUpgradeVOData>();
-		var art = PlayerEquipsManager.Auras.Values.SelectMany(a => a).Concat(PlayerEquipsManager.FriendlyMonsters.Values.SelectMany(a => a)).Select(a => new Sprite { name = a.Id }).ToArray();
-		GameObject screen = null;
-		Load(delegate
-		{
-			Add<BAudioManager>();
-			Add<BCoroutine>();
-			screen = Add<BUpgradeOverlay>().gameObject;
-			screen.SetActive(false);
-			Transform o = screen.transform;
-			var scroller = ui<BUpgradeScrollRect>(o).Set("content", ui<RectTransform>(o));
-			Transform section = ui<RectTransform>(o);
-			right = button(o);
-			nameTag = loc(o);
-			var select = ui<BCharacterSelect>(o).Set("scroller", scroller).Set("navButtons", new[] { right })
-				.Set("updateSection", section.gameObject).Set("nameTag", nameTag.GetComponent<TextMeshProUGUI>())
-				.Set("ppgImages", new[] { ui<Image>(o), ui<Image>(o), ui<Image>(o) }).Set("fmImages", new[] { ui<Image>(o) }).Set("saImage", ui<Image>(o));
-			right.onClick.AddListener(select.MoveRight);
-			ability = button(section);
-			ability.onClick.AddListener(ability.gameObject.AddComponent<BAbilityUpgrade>().Set("girlVOData", vo)
-				.Set("headerLongerCombo", (LocalizedString)"Upgrade/$header_longer_combo").Set("descriptionLongerCombo", (LocalizedString)"Upgrade/$description_longer_combo").UnlockAbility);
-			auras = new[] { button(section), button(section) };
-			pfx = new GameObject("pfx");
-			ui<BAuraUpgrade>(section).Set("scroller", scroller).Set("equippedPfx", pfx).Set("selectable", auras).Set("auraSprites", art)
-				.Set("cost", ui<TextMeshProUGUI>(o)).Set("girlVOData", vo).Set("requiresChargeAttack", (LocalizedString)"Upgrade/$requires_charge_attack");
-			skins = ui<BFriendlyMonsterPurchase>(o).Set("equippedPfx", pfx).Set("costText", ui<TextMeshProUGUI>(o)).Set("fmSprites", art).transform;
-			button(skins);
-			Transform d = ui<BUpgradeConfirm>(o).transform;
-			confirm = button(d);
-			message = loc(d);
-			d.GetComponent<BUpgradeConfirm>().Set("itemName", loc(d)).Set("description", loc(d)).Set("image", ui<Image>(d)).Set("price", ui<TextMeshProUGUI>(d))
-				.Set("currencyImage", ui<Image>(d)).Set("currencySprites", new Sprite[3]).Set("message", message).Set("confirm", confirm)
-				.Set("confirmLabel", loc(confirm.transform)).Set("close", button(d));
-		});
-		screen.SetActive(true);
-		Host.Run(1f);
+		Scene(-1);
+		BPlayerInput.Instance.Set("upgradeScreen", prefab());
+		open();
 	}
 
 	private void buy(Component _item)
@@ -95,6 +110,33 @@ public class UpgradeTests : GameTest
 		Assert.Same(DesignValues.Buttercup.BaseStats, BCharacterSelect.CurrentBaseStat);
 		Assert.Equal("BUTTERCUP", nameTag.Term);
 		Assert.NotEqual(grey, ability.image.color);
+	}
+
+	[Fact]
+	public void EachOpeningShowsTheLeadOfThatTimeAndKeepsHerAndTheScreenOpensOnlyOnTheMap()
+	{
+		PlayerManager.UnlockGirl(PPG.Bubbles);
+		open(PPG.Blossom);
+		Host.Click(close.gameObject);
+		Host.Frame();
+		Assert.Null(Object.FindObjectOfType<BUpgradeOverlay>());
+		Host.Click(swap.gameObject);
+		Host.Run(1f);
+		Host.Click(picks[1].gameObject);
+		Host.Run(2f);
+		open();
+		Assert.Equal("BUBBLES", nameTag.Term);
+		BUpgradeOverlay screen = Object.FindObjectOfType<BUpgradeOverlay>();
+		screen.SelectTab((int)UpgradeTab.FriendlyMonsters);
+		screen.SelectTab((int)UpgradeTab.PPGStats);
+		Host.Click(close.gameObject);
+		SaveLoadManager.Load();
+		Assert.Equal(PPG.Bubbles, PlayerManager.GetActiveGirl());
+
+		BattleManager.CurrentGameState = GameState.Battle;
+		BPlayerInput.Instance.OpenUpgradeScreen();
+		Host.Frame();
+		Assert.Null(Object.FindObjectOfType<BUpgradeOverlay>());
 	}
 
 	[Fact]

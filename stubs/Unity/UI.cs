@@ -19,8 +19,28 @@ namespace UnityEngine.Events
 		[NonSerialized]
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 
+		// Calls that the scene file sets are serialized, so a copy calls them on the copies of
+		// their targets; Host.Listen adds them.
+		[SerializeField]
+		internal List<PersistentCall> calls = new List<PersistentCall>();
+
 		public void AddListener(UnityAction _call) => listeners.Add(_call);
-		public void Invoke() => Array.ForEach(listeners.ToArray(), call => call());
+
+		public void Invoke()
+		{
+			foreach (PersistentCall c in calls.ToArray())
+				c.target.GetType().GetMethod(c.method, c.argument == null ? Type.EmptyTypes : new[] { c.argument.GetType() }).Invoke(c.target, c.argument == null ? null : new[] { c.argument });
+			Array.ForEach(listeners.ToArray(), call => call());
+		}
+	}
+
+	// A method of a scene object, called with at most one fixed argument.
+	[Serializable]
+	class PersistentCall
+	{
+		public Object target;
+		public string method;
+		public object argument;
 	}
 
 	[Serializable]
@@ -155,7 +175,7 @@ namespace UnityEngine.UI
 	public class Slider : Selectable
 	{
 		[SerializeField]
-		private float m_MinValue, m_MaxValue = 1f, m_Value;
+		private float m_MinValue = 0f, m_MaxValue = 1f, m_Value;
 
 		public float value { get => m_Value; set => m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); }
 	}
