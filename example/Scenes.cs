@@ -200,7 +200,7 @@ static class Scenes
 		ui<Image>(parallax, "Far");
 		ui<Image>(parallax, "Near");
 		select.Set("header", loc(box, "Header")).Set("closeButton", button(box, "Close", () => select.Close(true)).gameObject)
-			.Set("characterChoice", (LocalizedString)"GirlSelect/$choose_first").Set("characterFirst", (LocalizedString)"GirlSelect/$choose_next");
+			.Set("characterFirst", (LocalizedString)"GirlSelect/$choose_first").Set("characterChoice", (LocalizedString)"GirlSelect/$choose_next");
 		BGenericConfirmOverlay ask = overlay<BGenericConfirmOverlay>(canvas, "Confirm", out box);
 		Button watch = button(box, "Watch"), cancel = labelled(box, "Cancel", "ConfirmOverlay/$cancel");
 		ask.Set("header", loc(box, "Header")).Set("description", loc(box, "Description")).Set("confirmButton", watch)

@@ -153,11 +153,11 @@ public class BAuraUpgrade : BBaseUI
 	private void OnNewGirlActive(PPG _currentGirl)
 	{
 		// The list is refreshed only once the scroller reaches the top, and scrolling is then
-		// turned back on.
+		// turned back on if the girl's auras are unlocked.
 		this.scroller.SetToTop(delegate ()
 		{
 			this.refreshList();
-			this.scroller.enabled = true;
+			this.enableScrollIfAuraUnlocked();
 		});
 	}
 }

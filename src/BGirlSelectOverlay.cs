@@ -197,14 +197,14 @@ public class BGirlSelectOverlay : BBaseOverlay
             canvas.sortingOrder = 100;
 
             // Header term is picked per mode before the header slides in.
-            header.Term = characterFirst.mTerm;
+            header.Term = characterChoice.mTerm;
         }
         else
         {
             // Egg fight, we're over post-fight results--leading us to this point
             canvas.sortingOrder = 201;
 
-            header.Term = characterChoice.mTerm;
+            header.Term = characterFirst.mTerm;
         }
 
         // The close button only appears on repeat picks, and not when the caller asked to hide it.
@@ -217,7 +217,10 @@ public class BGirlSelectOverlay : BBaseOverlay
     private void OnDisable()
     {
         // Reset so the next show starts from enabled, full-size buttons before OnEnable applies
-        // its rules.
+        // its rules; the active girl's endless pulse is stopped so a reopen does not stack another.
+        blossom.transform.DOKill();
+        bubbles.transform.DOKill();
+        buttercup.transform.DOKill();
         blossom.interactable = true;
         bubbles.interactable = true;
         buttercup.interactable = true;

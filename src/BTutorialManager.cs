@@ -163,11 +163,11 @@ public class BTutorialManager : MonoBehaviour
 			GameObject.Destroy( pressHand.gameObject );
 			GameObject.Destroy( attackGlow.gameObject );
 			// The character swap lesson runs only on the first volcano visit after the main
-			// tutorial; the hand and text objects are destroyed only once both swap and stun have
-			// been shown.
+			// tutorial; the hand and text objects are destroyed only once every lesson that uses them
+			// (swap, stun, charge attack and counterattack) has been shown.
 			if( !ShownCharacterSwap && EnvironmentManager.CurrentEnvironment == EnvironmentManager.EnvironmentType.Volcano )
 				StartCoroutine( doCharacterSwapTutorial() );
-			else if( ShownCharacterSwap && ShownStun )
+			else if( ShownCharacterSwap && ShownStun && ShownChargeAttackTutorial && ShownCounterAttackTutorial )
 			{
 				GameObject.Destroy( pointHand.gameObject );
 				GameObject.Destroy( tutorialText.gameObject );
@@ -231,7 +231,9 @@ public class BTutorialManager : MonoBehaviour
 	{
 		if( !useTouchCallbacks )
 			return;
-		if( ShouldShowSwipeHand )
+		// Counted by roomsForHand alone, as the room after the tutorial's battle comes once
+		// InTutorial is cleared and goThroughTutorial waits for it.
+		if( roomsForHand > 0 )
 			decrementRooms();
 		// Refresh! (reset Swipe Hand)
 		if( bringSwipeInRoutine != null )

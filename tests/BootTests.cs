@@ -72,7 +72,7 @@ public class BootTests : GameTest
 	public void ChosenLanguageIsHighlightedSwitchedAndTracked()
 	{
 		// One button a language, each with its menu script that reports it.
-		Load(() =>
+		Action build = () =>
 		{
 			foreach (string code in new[] { "en", "es" })
 			{
@@ -83,7 +83,10 @@ public class BootTests : GameTest
 				lang.GetComponent<Button>().onClick.AddListener(lang.SetLanguage);
 				lang.GetComponent<Button>().onClick.AddListener(menu.SetLanguage);
 			}
-		});
+		};
+		Load(build);
+		// The buttons of a scene loaded before answer no more once it is gone.
+		Load(build);
 		Func<string, Color> color = _code => GameObject.Find(_code).GetComponent<Text>().color;
 		Host.Frame();
 		Assert.Equal(Color.black, color("en"));

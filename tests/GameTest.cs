@@ -61,7 +61,7 @@ public abstract class GameTest : IDisposable
 	protected Button askYes, superButton, attack, block, swap, next;
 	protected Button[] picks;
 	protected BResultsOverlay results;
-	protected Localize speaker, said, tutorialText;
+	protected Localize speaker, said, tutorialText, selectHeader;
 
 	protected static T part<T>(Component _owner, string _field = null) where T : Component
 	{
@@ -141,8 +141,8 @@ public abstract class GameTest : IDisposable
 			foreach (Button p in picks)
 				select.Set(p.name + "Image", p.image);
 			picks[1].onClick.AddListener(select.OnSelectBubbles);
-			part<Localize>(select, "header");
-			select.Set("characterChoice", (LocalizedString)"Pick").Set("characterFirst", (LocalizedString)"Next");
+			selectHeader = part<Localize>(select, "header");
+			select.Set("characterFirst", (LocalizedString)"First").Set("characterChoice", (LocalizedString)"Next");
 			select.Set("closeButton", part<Image>(select).gameObject);
 			part<BOverlayParallax>(select);
 			BDialogOverlay dialog = overlay<BDialogOverlay>("nextButton");

@@ -58,6 +58,7 @@ public class TutorialTests : GameTest
 	public void TheFirstRunTeachesAttackStaminaBlockAndPerfectBlockOnTheHeldEnemyThenEnds()
 	{
 		Scene(2, true);
+		Assert.Equal("First", selectHeader.Term);
 		Host.Click(picks[1].gameObject);
 		Host.Run(2.5f);
 		TapThrough(3);
@@ -125,8 +126,11 @@ public class TutorialTests : GameTest
 	{
 		Girls(PPG.Blossom);
 		PlayerManager.Instance.BlossomAcquiredStats.UnlockAbility(AbiltyType.ChargeAttack);
+		// A later scene: the swap and stun lessons are behind her, and the lesson's text is kept.
+		BTutorialManager.ShownCharacterSwap = BTutorialManager.ShownStun = true;
 		Scene(0);
 		Battle();
+		Assert.True(tutorialText != null);
 		Assert.Equal("Tutorial/$charge_attack", tutorialText.Term);
 		Assert.True(enemy.GetComponent<BBruteAI>().PauseAI && BTutorialManager.Instance.ForceDisableBlock);
 		Host.Press(attack.gameObject);
@@ -151,6 +155,7 @@ public class TutorialTests : GameTest
 		frozen("character_select");
 		Host.Click(swap.gameObject);
 		Host.Frames(2);
+		Assert.Equal("Next", selectHeader.Term);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(BTutorialManager.ShownCharacterSwap);
 	}

@@ -122,10 +122,18 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public override string name => gameObject.name;
 
-		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public T GetComponentInChildren<T>(bool _includeInactive = false) => gameObject.GetComponentInChildren<T>(_includeInactive);
-		public T[] GetComponentsInChildren<T>(bool _includeInactive = false) => gameObject.GetComponentsInChildren<T>(_includeInactive);
+		// As in the engine, a destroyed component can no longer be asked for its object's parts.
+		GameObject owner => destroyed ? throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed.") : gameObject;
+
+		public T GetComponent<T>() => owner.GetComponent<T>();
+		public T GetComponentInChildren<T>(bool _includeInactive = false) => owner.GetComponentInChildren<T>(_includeInactive);
+		public T[] GetComponentsInChildren<T>(bool _includeInactive = false) => owner.GetComponentsInChildren<T>(_includeInactive);
 		public void BroadcastMessage(string _methodName, object _parameter = null) => gameObject.BroadcastMessage(_methodName, _parameter);
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string _message) : base(_message) { }
 	}
 
 	public class Behaviour : Component
