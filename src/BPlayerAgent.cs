@@ -172,7 +172,7 @@ public class BPlayerAgent : BAgent
 			BattleManager.AttackOpponent(new AttackPacket(this, rawAttackStat, DesignValues.Combat.CounterPower, false));
 			safePlayAudio(effectsData.AttackSounds);
 			if (!BTutorialManager.ShownCounterAttackTutorial)
-				BTutorialManager.PaueForCounterAttack();
+				BTutorialManager.PauseForCounterAttack();
 		}
 		return damaged;
 	}

@@ -94,7 +94,7 @@ public class BTutorialManager : MonoBehaviour
 
 	bool useTouchCallbacks;
 
-	public static void PaueForCounterAttack()
+	public static void PauseForCounterAttack()
 	{
 		Instance.StartCoroutine( Instance.doCounterAttackTutorial() );
 	}
@@ -136,7 +136,7 @@ public class BTutorialManager : MonoBehaviour
 
 	private void Start()
 	{
-		System.Action a = () =>
+		System.Action hideGestures = () =>
 		{
 			swipeHand.DOFade( 0, 0.25f );
 			fadeGestureOut( pressHand );
@@ -152,7 +152,7 @@ public class BTutorialManager : MonoBehaviour
 			BSwipeManager.HandleSwipeStarted += onSwipeStart;
 			BSwipeManager.HandleSwipeEnded += onSwipeEnd;
 			BWorldMapDragger.HandleEnteredNewRoom += onEnteredNewRoom;
-			a();
+			hideGestures();
 			StartCoroutine( goThroughTutorial() );
 		}
 		else
@@ -174,7 +174,7 @@ public class BTutorialManager : MonoBehaviour
 				GameObject.Destroy( tutorialTextBacking.gameObject );
 			}
 			else
-				a();
+				hideGestures();
 		}
 	}
 
@@ -599,7 +599,7 @@ public class BTutorialManager : MonoBehaviour
 	private void startSwipeGesture()
 	{
 		Vector3 pos = BWorldMapDragger.Instance.CurrentRoom.Handle.position +
-		              new Vector3(fadeTextTime * Screen.width, -swipeHand.GetBounds().size.y / 2.0f);
+		              new Vector3(0.2f * Screen.width, -swipeHand.GetBounds().size.y / 2.0f);
 		pos.z = 0;
 		swipeHand.transform.position = pos;
 		gestureMotionTween = DOTween.Sequence();
@@ -649,14 +649,14 @@ public class BTutorialManager : MonoBehaviour
 	void startPointOnImage( SpriteRenderer _image, bool _doY = false )
 	{
 		Bounds bounds = _image.bounds;
-		Tweener weener = null;
+		Tweener tweener = null;
 		if( _doY )
-			weener = _image.transform.DOMoveY( bounds.extents.y, 0.5f );
+			tweener = _image.transform.DOMoveY( bounds.extents.y, 0.5f );
 		else
-			weener = _image.transform.DOMoveX( bounds.extents.x, 0.5f );
+			tweener = _image.transform.DOMoveX( bounds.extents.x, 0.5f );
 		// Relative movement by the sprite's half-size, yoyoing on unscaled time, makes the hand
 		// tap in place while the game is frozen.
-		weener
+		tweener
 			.SetRelative( true )
 			.SetEase( Ease.Linear )
 			.SetUpdate( true )
