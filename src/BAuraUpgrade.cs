@@ -119,21 +119,20 @@ public class BAuraUpgrade : BBaseUI
 		{
 			return;
 		}
-		ShopItem[] array = PlayerEquipsManager.Auras[BCharacterSelect.CurrentGirl];
+		ShopItem[] currAuraInfos = PlayerEquipsManager.Auras[BCharacterSelect.CurrentGirl];
 		for (int i = 0; i < this.selectable.Length; i++)
 		{
 			bool isUnlocked = BCharacterSelect.CurrentAcquiredStat.UnlockedAuras.Get(i);
-			Image[] componentsInChildren = this.selectable[i].GetComponentsInChildren<Image>(true);
-			Image component = this.selectable[i].GetComponent<Image>();
-			ShopItem currAuraInfo = array[i];
+			Image[] images = this.selectable[i].GetComponentsInChildren<Image>(true);
+			Image buttonImage = this.selectable[i].GetComponent<Image>();
+			ShopItem currAuraInfo = currAuraInfos[i];
 			Sprite currSprite = this.auraSprites.Single((Sprite arg) => currAuraInfo.Id == arg.name);
-			Image[] array2 = componentsInChildren;
-			for (int j = 0; j < array2.Length; j++)
+			for (int j = 0; j < images.Length; j++)
 			{
-				Image image = array2[j];
+				Image image = images[j];
 				// GetComponentsInChildren includes the button's own Image; it is skipped so only
 				// the child icons get the aura sprite.
-				if (image != component)
+				if (image != buttonImage)
 				{
 					image.sprite = currSprite;
 				}

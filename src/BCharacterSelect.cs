@@ -64,11 +64,11 @@ public class BCharacterSelect : BBaseUI
 		{
 			this.originalPositions.Add(image, image.transform.localPosition.x);
 		}
-		foreach (Image image2 in this.fmImages)
+		foreach (Image image in this.fmImages)
 		{
-			if (!this.originalPositions.ContainsKey(image2))
+			if (!this.originalPositions.ContainsKey(image))
 			{
-				this.originalPositions.Add(image2, image2.transform.localPosition.x);
+				this.originalPositions.Add(image, image.transform.localPosition.x);
 			}
 		}
 		this.originalPositions.Add(this.saImage, this.saImage.transform.localPosition.x);
@@ -157,22 +157,22 @@ public class BCharacterSelect : BBaseUI
 		this.activeTweens.Clear();
 		if (this.current != null)
 		{
-			float num = this.originalPositions[this.current];
-			activeTweens.AddLast(this.current.DOFade(0f, 0.5f)).Value.SetEase(Ease.InQuad);
+			float currentOriginalX = this.originalPositions[this.current];
+			activeTweens.AddLast(this.current.DOFade(0f, tweenTime)).Value.SetEase(Ease.InQuad);
 			// A tween created and killed at once with completion jumps the image straight to its
 			// original x before the slide out.
-			this.current.transform.DOLocalMoveX(num, 0.5f, false).Kill(true);
-			activeTweens.AddLast(this.current.transform.DOLocalMoveX((float)_dir * 100f, 0.5f, false));
+			this.current.transform.DOLocalMoveX(currentOriginalX, tweenTime, false).Kill(true);
+			activeTweens.AddLast(this.current.transform.DOLocalMoveX(_dir * 100f, tweenTime, false));
 		}
 		// Further switches are blocked until the incoming image finishes sliding in, after the 0.2
 		// s delay plus 0.5 s.
 		this.allowedToSwitch = false;
-		activeTweens.AddLast(_next.DOFade(1f, 0.5f).SetEase(Ease.OutQuad)).Value.SetDelay(0.2f);
-		float num2 = this.originalPositions[_next];
+		activeTweens.AddLast(_next.DOFade(1f, tweenTime).SetEase(Ease.OutQuad)).Value.SetDelay(0.2f);
+		float nextOriginalX = this.originalPositions[_next];
 		// Snaps the incoming image to 100 units on the opposite side of travel, so with _dir 1 it
 		// enters from -100.
-		_next.transform.DOLocalMoveX((float)(-1 * _dir) * 100f, 0.5f, false).Kill(true);
-		activeTweens.AddLast(_next.transform.DOLocalMoveX(num2, 0.5f, false)).Value.SetEase(Ease.OutQuad).SetDelay(0.2f).OnComplete(delegate ()
+		_next.transform.DOLocalMoveX(-1 * _dir * 100f, tweenTime, false).Kill(true);
+		activeTweens.AddLast(_next.transform.DOLocalMoveX(nextOriginalX, tweenTime, false)).Value.SetEase(Ease.OutQuad).SetDelay(0.2f).OnComplete(delegate ()
 		{
 			this.allowedToSwitch = true;
 		});
@@ -187,7 +187,7 @@ public class BCharacterSelect : BBaseUI
 		}
 		// Only the sign is kept, so each call moves one slot; with three images, 0 minus 1 wraps
 		// to 2.
-		_dir = (int)Mathf.Sign((float)_dir);
+		_dir = (int)Mathf.Sign(_dir);
 		this.ppgIndex += _dir;
 		this.ppgIndex = (this.ppgIndex + this.ppgImages.Length) % this.ppgImages.Length;
 		PPG girlFromIndex = getGirlFromIndex(this.ppgIndex);
@@ -212,7 +212,7 @@ public class BCharacterSelect : BBaseUI
 		{
 			return;
 		}
-		_dir = (int)Mathf.Sign((float)_dir);
+		_dir = (int)Mathf.Sign(_dir);
 		this.fmIndex += _dir;
 		this.fmIndex = (this.fmIndex + this.fmImages.Length) % this.fmImages.Length;
 		this.phaseOutToNext(this.fmImages[this.fmIndex], _dir);
@@ -272,8 +272,8 @@ public class BCharacterSelect : BBaseUI
 			this.nameTag.GetComponent<I2.Loc.Localize>().Term = CurrentGirl.ToString().ToUpper();
 			// From() animates the name tag from invisible and 25 units higher into its current
 			// state.
-			this.nameTag.DOFade(0f, 0.5f).SetEase(Ease.OutCirc).From();
-			this.nameTag.transform.DOLocalMoveY(this.nameTag.transform.localPosition.y + 25f, 0.5f, false).SetEase(Ease.OutCirc).From();
+			this.nameTag.DOFade(0f, tweenTime).SetEase(Ease.OutCirc).From();
+			this.nameTag.transform.DOLocalMoveY(this.nameTag.transform.localPosition.y + 25f, tweenTime, false).SetEase(Ease.OutCirc).From();
 		}
 		// Every component under updateSection with an OnNewGirlActive method refreshes for the new
 		// girl.
