@@ -20,10 +20,10 @@ public class BFriendlyMonsterPurchase : BBaseUI
 	/// <summary>
 	/// Maps a monster type index 0 to 4 to its unlock bits; any other value returns null.
 	/// </summary>
-	private static BitArray getArrayFromColumn(int c)
+	private static BitArray getUnlockedSkins(int _type)
 	{
 		BitArray result = null;
-		switch (c)
+		switch (_type)
 		{
 			case 0:
 				result = PlayerManager.Instance.UnlockedFighters;
@@ -44,10 +44,10 @@ public class BFriendlyMonsterPurchase : BBaseUI
 		return result;
 	}
 
-	private static void unlockSkin(int c, int r, Image image, GameObject _equippedPfx)
+	private static void unlockSkin(int _type, int _skin, Image image, GameObject _equippedPfx)
 	{
-		BitArray arrayFromColumn = getArrayFromColumn(c);
-		arrayFromColumn.Set(r, true);
+		BitArray unlockedSkins = getUnlockedSkins(_type);
+		unlockedSkins.Set(_skin, true);
 		BUpgradeOverlay.UpdateButtonAppearance(true, true, image.gameObject, _equippedPfx, false);
 		BGameCenterManager.CheckAllFMs();
 	}
@@ -61,44 +61,46 @@ public class BFriendlyMonsterPurchase : BBaseUI
 		costText.text = 250u.ToString();
 		// the first child is the template for every skin button
 		Transform templateTransform = this.transform.GetChild(0);
-		RectTransform component = templateTransform.GetComponent<RectTransform>();
-		float horizontalDisplacement = 1.1f * component.rect.width * templateTransform.transform.localScale.x; // width
-		float verticalDisplacement = 1.1f * component.rect.height * templateTransform.transform.localScale.y; // height
-		float startingX = component.anchoredPosition.x;
-		float staringY = component.anchoredPosition.y;
+		RectTransform templateRect = templateTransform.GetComponent<RectTransform>();
+		float horizontalDisplacement = 1.1f * templateRect.rect.width * templateTransform.localScale.x; // width
+		float verticalDisplacement = 1.1f * templateRect.rect.height * templateTransform.localScale.y; // height
+		float startingX = templateRect.anchoredPosition.x;
+		float startingY = templateRect.anchoredPosition.y;
 		List<Image> images = new List<Image>();
 		for (int r = 0; r < 5; r++)
 		{
 			for (int c = 0; c < 6; c++)
 			{
-				RectTransform rectTransform2;
+				RectTransform buttonRect;
 				if (c == 0 && r == 0)
 				{
-					rectTransform2 = component;
+					buttonRect = templateRect;
 				}
 				else
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate(templateTransform.gameObject, transform, false);
-					rectTransform2 = gameObject.GetComponent<RectTransform>();
+					GameObject clone = UnityEngine.Object.Instantiate(templateTransform.gameObject, transform, false);
+					buttonRect = clone.GetComponent<RectTransform>();
 				}
 				// Columns step by the scaled height and rows by the scaled width, both padded by
 				// 10 percent.
-				rectTransform2.anchoredPosition = new Vector2(startingX + ((float)c * verticalDisplacement), staringY - ((float)r * horizontalDisplacement));
-				Button component2 = rectTransform2.GetComponent<Button>();
-				Image selfImage = rectTransform2.GetComponent<Image>();
+				buttonRect.anchoredPosition = new Vector2(startingX + (c * verticalDisplacement), startingY - (r * horizontalDisplacement));
+				Button button = buttonRect.GetComponent<Button>();
+				Image selfImage = buttonRect.GetComponent<Image>();
 				images.Add(selfImage);
+				int type = r;
+				int skin = c;
 				Sprite fmSprite = null;
 				FMShopItem currFMInfo = null;
 				// Slots past the number of skins for this monster type stay hidden.
-				if (c < getArrayFromColumn(r).Length)
+				if (c < getUnlockedSkins(r).Length)
 				{
-					Image[] componentsInChildren = component2.GetComponentsInChildren<Image>(true);
+					Image[] childImages = button.GetComponentsInChildren<Image>(true);
 					FMShopItem[] fmInfo = PlayerEquipsManager.FriendlyMonsters[Utilities.GetEnum<FriendlyMonsterType>(r)];
 					currFMInfo = fmInfo[c];
 					fmSprite = this.fmSprites.Single((arg) => currFMInfo.Id == arg.name);
-					foreach (Image image in componentsInChildren)
+					foreach (Image image in childImages)
 					{
-						if (!(image == selfImage))
+						if (image != selfImage)
 						{
 							image.sprite = fmSprite;
 						}
@@ -107,8 +109,6 @@ public class BFriendlyMonsterPurchase : BBaseUI
 					// Equipped only when the saved monster type matches this row and the saved
 					// skin index matches this column.
 					bool isCurrentSelected = (currentFriendlyMonster != null && Utilities.GetIndex(currentFriendlyMonster.Value) == r) && c == PlayerManager.Instance.CurrentFriendlyMonsterSkinIndex;
-					int closureC = r;
-					int closureR = c;
 					// The zero-delay wait postpones the look update, presumably past the clone's
 					// own setup.
 					BCoroutine.WaitAndPerform(delegate ()
@@ -118,36 +118,34 @@ public class BFriendlyMonsterPurchase : BBaseUI
 							BUpgradeOverlay.UpdateButtonAppearance(true, true, selfImage.gameObject, this.equippedPfx, false);
 							return;
 						}
-						BUpgradeOverlay.UpdateButtonAppearance(getArrayFromColumn(closureC).Get(closureR), false, selfImage.gameObject, this.equippedPfx, false);
+						BUpgradeOverlay.UpdateButtonAppearance(getUnlockedSkins(type).Get(skin), false, selfImage.gameObject, this.equippedPfx, false);
 					}, 0f);
 				}
 				else
 				{
-					rectTransform2.gameObject.SetActive(false);
+					buttonRect.gameObject.SetActive(false);
 				}
-				int row = c;
-				int col = r;
-				component2.onClick.AddListener(delegate ()
+				button.onClick.AddListener(delegate ()
 				{
 					this.PlayButtonForwardSound();
-					FriendlyMonsterType fmToSelect = Utilities.GetEnum<FriendlyMonsterType>(col);
-					bool unlockedAlready = getArrayFromColumn(col).Get(row);
+					FriendlyMonsterType fmToSelect = Utilities.GetEnum<FriendlyMonsterType>(type);
+					bool unlockedAlready = getUnlockedSkins(type).Get(skin);
 					CurrencyType currencyType = (!unlockedAlready) ? CurrencyType.Shard : CurrencyType.Gem;
-					uint num = (uint)((!unlockedAlready) ? 250 : 0);
-					bool selectedCurrentlyEquipped = PlayerManager.Instance.CurrentFriendlyMonster == fmToSelect && PlayerManager.Instance.CurrentFriendlyMonster != null && PlayerManager.Instance.CurrentFriendlyMonsterSkinIndex == row;
+					uint cost = (uint)((!unlockedAlready) ? 250 : 0);
+					bool selectedCurrentlyEquipped = PlayerManager.Instance.CurrentFriendlyMonster == fmToSelect && PlayerManager.Instance.CurrentFriendlyMonster != null && PlayerManager.Instance.CurrentFriendlyMonsterSkinIndex == skin;
 					Action onBuySuccessOrEquip = delegate ()
 					{
 						if (!unlockedAlready)
 						{
-							unlockSkin(col, row, selfImage, this.equippedPfx);
+							unlockSkin(type, skin, selfImage, this.equippedPfx);
 						}
-						FriendlyMonsterType? currentFriendlyMonster2 = PlayerManager.Instance.CurrentFriendlyMonster;
-						if (currentFriendlyMonster2 != null)
+						FriendlyMonsterType? currentFriendlyMonster = PlayerManager.Instance.CurrentFriendlyMonster;
+						if (currentFriendlyMonster != null)
 						{
-							int num2 = Utilities.GetIndex(PlayerManager.Instance.CurrentFriendlyMonster.Value);
+							int typeIndex = Utilities.GetIndex(PlayerManager.Instance.CurrentFriendlyMonster.Value);
 							// Grid list position is type index times 6 plus skin index, matching
 							// the row-major build order; e.g. type 2, skin 3 is entry 15.
-							int index = num2 * 6 + PlayerManager.Instance.CurrentFriendlyMonsterSkinIndex;
+							int index = typeIndex * 6 + PlayerManager.Instance.CurrentFriendlyMonsterSkinIndex;
 							BUpgradeOverlay.UpdateButtonAppearance(true, false, images[index].gameObject, this.equippedPfx, false);
 						}
 						// Choosing the equipped skin again unequips it, clearing the monster and
@@ -161,10 +159,10 @@ public class BFriendlyMonsterPurchase : BBaseUI
 							return;
 						}
 						PlayerManager.Instance.CurrentFriendlyMonster = fmToSelect;
-						PlayerManager.Instance.CurrentFriendlyMonsterSkinIndex = row;
+						PlayerManager.Instance.CurrentFriendlyMonsterSkinIndex = skin;
 						BUpgradeOverlay.UpdateButtonAppearance(true, true, selfImage.gameObject, this.equippedPfx, false);
 					};
-					BUpgradeConfirm.InitBuyOrEquipCanvas(currFMInfo.Name, currFMInfo.Description, fmSprite, currencyType, num, onBuySuccessOrEquip, false, selectedCurrentlyEquipped, null);
+					BUpgradeConfirm.InitBuyOrEquipCanvas(currFMInfo.Name, currFMInfo.Description, fmSprite, currencyType, cost, onBuySuccessOrEquip, false, selectedCurrentlyEquipped, null);
 				});
 			}
 			// Each next row starts shifted left by 48 percent of the horizontal step.
