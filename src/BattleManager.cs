@@ -128,12 +128,12 @@ public static class BattleManager
         PlayerPartyLead.OnBattleEnd();
         EnemyPartyLead.OnBattleEnd();
         BPlayerInput.Instance.SwitchToNavUI(_animate: false);
-        float _timeDelay = 1.5f;
+        float timeDelay = 1.5f;
         if (EnemyPartyLead.IsDead)
         {
             CurrentGameState = GameState.PostBattle;
             PlayerPartyLead.OnBattleWon();
-            BCoroutine.WaitAndPerform(BPlayerNavParty.Instance.MoveGirlToCenter, _timeDelay);
+            BCoroutine.WaitAndPerform(BPlayerNavParty.Instance.MoveGirlToCenter, timeDelay);
         }
         else if (PlayerPartyLead.IsDead)
         {
@@ -164,7 +164,7 @@ public static class BattleManager
                                 BNoInternetOverlay.SpawnConfirm(launchResults);
                             }
                         }, launchResults, false);
-                    }, _timeDelay);
+                    }, timeDelay);
                 };
                 Action endBattle = delegate
                 {
@@ -207,9 +207,9 @@ public static class BattleManager
                 // changed.
                 BCoroutine.WaitAndPerformRealtime(delegate
                 {
-                    object _data = PlayerManager.SwitchToNextPPGInBattle();
-                    BCoroutine.Instance.StartCoroutine(waitForSpawnOverlayToClose(_data));
-                }, _timeDelay);
+                    object data = PlayerManager.SwitchToNextPPGInBattle();
+                    BCoroutine.Instance.StartCoroutine(waitForSpawnOverlayToClose(data));
+                }, timeDelay);
                 // The early return skips clearing the leads and the battle counter. The swap
                 // coroutine still needs PlayerPartyLead, and the fight is not over yet.
                 return;
@@ -219,7 +219,7 @@ public static class BattleManager
         {
             PlayerPartyLead = null;
             EnemyPartyLead = null;
-        }, _timeDelay);
+        }, timeDelay);
         BTutorialManager.BattlesSinceStarted++;
     }
 
@@ -228,8 +228,7 @@ public static class BattleManager
         // The data is either a PPG picked straight away, or a selection overlay that is polled
         // each frame until Selected is no longer None.
         BGirlSelectOverlay script = _data as BGirlSelectOverlay;
-        PPG selected;
-        selected = ((_data is PPG) ? ((PPG)_data) : PPG.None);
+        PPG selected = (_data is PPG) ? (PPG)_data : PPG.None;
         while (selected == PPG.None)
         {
             yield return null;
@@ -279,13 +278,11 @@ public static class BattleManager
         BAgent result;
         if (_agent == PlayerPartyLead)
         {
-            BAgent enemyPartyLead = EnemyPartyLead;
-            result = enemyPartyLead;
+            result = EnemyPartyLead;
         }
         else
         {
-            BAgent playerPartyLead = PlayerPartyLead;
-            result = playerPartyLead;
+            result = PlayerPartyLead;
         }
         return result;
     }
@@ -448,9 +445,9 @@ public static class BattleManager
         }, 1.5f);
     }
 
-    public static float CalculateHealth(float _baseHealthStat, float _aquiredHealthStat)
+    public static float CalculateHealth(float _baseHealthStat, float _acquiredHealthStat)
     {
         // Health is 20 + 5 × (base + acquired). For example, base 3 and acquired 1 give 40.
-        return 20f + (_baseHealthStat + _aquiredHealthStat) * 5f;
+        return 20f + (_baseHealthStat + _acquiredHealthStat) * 5f;
     }
 }
