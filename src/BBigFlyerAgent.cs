@@ -110,7 +110,7 @@ public class BBigFlyerAgent : BEnemyAgent
 					break;
 
 				sendTelegraphUpdate(timer / timeTillDamageForGuardFM, timeTillDamageForGuardFM);
-				if (timer >= totalTime * 0.45f && !dealtDamage)
+				if (timer >= timeTillDamageForGuardFM && !dealtDamage)
 				{
 					switch (_variation)
 					{

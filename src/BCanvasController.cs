@@ -12,7 +12,7 @@ public class BCanvasController : MonoBehaviour
 	private void Awake()
 	{
 		CanvasScaler cs = GetComponent<CanvasScaler>();
-		if( (float)Screen.width / (float)Screen.height <= cs.referenceResolution.x / cs.referenceResolution.y )
+		if( (float)Screen.width / Screen.height <= cs.referenceResolution.x / cs.referenceResolution.y )
 			cs.matchWidthOrHeight = 0.0f;
 		else
 			cs.matchWidthOrHeight = 1.0f;

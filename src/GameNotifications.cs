@@ -8,8 +8,7 @@ using VoxelBusters.NativePlugins;
 /// </summary>
 public static class GameNotifications
 {
-	public static bool AllowNotifications = true
-	;
+	public static bool AllowNotifications = true;
 
 	/// <summary>
 	/// Create all the necessary notifications

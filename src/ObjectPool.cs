@@ -31,7 +31,7 @@ public class ObjectPool
 		
 		this.creator = () =>
 		{
-			return UnityEngine.GameObject.Instantiate(_prefab) as GameObject;
+			return GameObject.Instantiate(_prefab);
 		};
 
 		this.initializer = _initializer;

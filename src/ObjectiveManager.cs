@@ -51,7 +51,7 @@ public class ObjectiveManager
     public void UpdateNextGiftObjective()
     {
         // The cast truncates toward zero, and float Range seldom returns the maximum, so the gap
-        // is almost always 160 to 199. The min and max constants are not used here.
-        NextGiftObjectivePercent += (uint)UnityEngine.Random.Range(160f, 200f);
+        // is almost always 160 to 199.
+        NextGiftObjectivePercent += (uint)UnityEngine.Random.Range(minGiftObjectiveDelta, maxGiftObjectiveDelta);
     }
 }
