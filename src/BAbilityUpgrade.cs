@@ -60,7 +60,7 @@ public class BAbilityUpgrade : BBaseUI
 
 			switch (ability)
 			{
-				case AbiltyType.BiggerCombo	:
+				case AbiltyType.BiggerCombo:
 					name = headerLongerCombo.mTerm;
 					description = descriptionLongerCombo.mTerm;
 					break;
