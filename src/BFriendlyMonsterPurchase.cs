@@ -142,7 +142,7 @@ public class BFriendlyMonsterPurchase : BBaseUI
 						FriendlyMonsterType? currentFriendlyMonster = PlayerManager.Instance.CurrentFriendlyMonster;
 						if (currentFriendlyMonster != null)
 						{
-							int typeIndex = Utilities.GetIndex(PlayerManager.Instance.CurrentFriendlyMonster.Value);
+							int typeIndex = Utilities.GetIndex(currentFriendlyMonster.Value);
 							// Grid list position is type index times 6 plus skin index, matching
 							// the row-major build order; e.g. type 2, skin 3 is entry 15.
 							int index = typeIndex * 6 + PlayerManager.Instance.CurrentFriendlyMonsterSkinIndex;
